@@ -2,7 +2,6 @@ using UnityEngine;
 using LorvaTec.General;
 using LorvaTec.Platform;
 using LorvaTec.Platform.Achievements;
-using LorvaTec.Platform.Stats;
 
 /// <summary>
 /// Game-side wrapper over the platform achievement manager; every call is skipped in demo mode.

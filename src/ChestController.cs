@@ -1,9 +1,4 @@
-using PathologicalGames;
-using TMPro;
-using Unity.Jobs;
 using UnityEngine;
-using UnityEngine.Assertions.Must;
-using UnityEngine.Rendering;
 using UnityEngine.UI;
 
 /// <summary>

@@ -1,14 +1,8 @@
-using PathologicalGames;
 using System.Collections;
 using System.Collections.Generic;
-using TMPro;
-using Unity.Jobs;
 using UnityEngine;
-using UnityEngine.Assertions.Must;
-using UnityEngine.Rendering;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using static StorageController;
 
 public class ItemInfo : MonoBehaviour
 {

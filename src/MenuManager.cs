@@ -1,6 +1,5 @@
 using System.Collections;
 using LorvaTec.Platform;
-using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;

@@ -320,6 +320,7 @@ public class NPCController : MonoBehaviour {
                 }
                 gameObject.GetComponent<Collider>().enabled = false;
                 AudioManager.PlaySound(AudioManager.SOUNDTYPE.SlimeDespawn);
+                SpawnAfterKill();
 
                 while (CharacterSpriteRenderer.transform.localScale.x > 0.1f)
                 {

@@ -1,4 +1,3 @@
-using LorvaTec.Logging;
 using UnityEngine;
 using Vocario;
 

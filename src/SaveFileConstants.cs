@@ -1,0 +1,59 @@
+/// <summary>
+/// The entries of the save file. The file stores each entry by name, so the order here may change
+/// without breaking saved games.
+/// </summary>
+public static class SaveFileConstants
+{
+    public enum SAVECONSTS
+    {
+        PLAYER_MONEY,
+        PLAYER_MONEY_TOTAL,
+        PLAYER_SHOP_LEVEL,
+        PLAYER_SOLD_POTIONS_TOTAL,
+
+        // Bought counts of the shop's items and skill levels
+        SHOP_OBJECT_0, SHOP_OBJECT_1, SHOP_OBJECT_2, SHOP_OBJECT_3, SHOP_OBJECT_4,
+        SHOP_OBJECT_5, SHOP_OBJECT_6, SHOP_OBJECT_7, SHOP_OBJECT_8, SHOP_OBJECT_9,
+        SHOP_DECORATION_0, SHOP_DECORATION_1, SHOP_DECORATION_2, SHOP_DECORATION_3, SHOP_DECORATION_4,
+        SHOP_DECORATION_5, SHOP_DECORATION_6, SHOP_DECORATION_7, SHOP_DECORATION_8, SHOP_DECORATION_9,
+        SHOP_SKILL_1, SHOP_SKILL_2, SHOP_SKILL_3, SHOP_SKILL_4, SHOP_SKILL_5,
+        SHOP_SKILL_6, SHOP_SKILL_7, SHOP_SKILL_8, SHOP_SKILL_9,
+
+        // 1 when the skin is owned; in a row, so PLAYER_SKIN_0 + n is skin n
+        PLAYER_SKIN_0, PLAYER_SKIN_1, PLAYER_SKIN_2, PLAYER_SKIN_3, PLAYER_SKIN_4, PLAYER_SKIN_5,
+        PLAYER_SKIN_6, PLAYER_SKIN_7, PLAYER_SKIN_8, PLAYER_SKIN_9, PLAYER_SKIN_10,
+
+        GIFTCODE_1,
+        GIFTCODE_2,
+
+        // Six-digit item strings, "0" when empty (see ChestController)
+        STORAGECHEST_1,
+        STORAGECHEST_2,
+        STORAGECHEST_3,
+
+        // Lobby choices; each group is in a row, so ..._1 + n is player n + 1
+        PRESET_MODE,
+        PRESET_SKIN_PLAYER_1, PRESET_SKIN_PLAYER_2, PRESET_SKIN_PLAYER_3, PRESET_SKIN_PLAYER_4,
+        PRESET_INPUT_PLAYER_1, PRESET_INPUT_PLAYER_2, PRESET_INPUT_PLAYER_3, PRESET_INPUT_PLAYER_4,
+        PRESET_PLAYER_ENABLED_1, PRESET_PLAYER_ENABLED_2, PRESET_PLAYER_ENABLED_3, PRESET_PLAYER_ENABLED_4,
+
+        SETTINGS_GRAPHICS_ANTIALIASING,
+        SETTINGS_GRAPHICS_BLOOM,
+        SETTINGS_GRAPHICS_CONTRAST,
+        SETTINGS_GRAPHICS_VIGNETTE,
+        SETTINGS_FULLSCREEN,
+        SETTINGS_RESOLUTION,
+        SETTINGS_LANGUAGE,
+        SETTINGS_VOLUME_SOUND,
+        SETTINGS_VOLUME_MUSIC,
+
+        // 1 once a tutorial panel was closed (TutorialCaller), by tutorial index
+        TUTORIAL_0, TUTORIAL_1, TUTORIAL_2, TUTORIAL_3, TUTORIAL_4, TUTORIAL_5, TUTORIAL_6, TUTORIAL_7,
+        TUTORIAL_8, TUTORIAL_9, TUTORIAL_10, TUTORIAL_11, TUTORIAL_12, TUTORIAL_13, TUTORIAL_14, TUTORIAL_15,
+
+        // 1 once the step of a soft tutorial hint was done (TutorialManager), by hint index
+        SOFT_TUTORIAL_0, SOFT_TUTORIAL_1, SOFT_TUTORIAL_2, SOFT_TUTORIAL_3, SOFT_TUTORIAL_4, SOFT_TUTORIAL_5,
+        SOFT_TUTORIAL_6, SOFT_TUTORIAL_7, SOFT_TUTORIAL_8, SOFT_TUTORIAL_9, SOFT_TUTORIAL_10, SOFT_TUTORIAL_11,
+        SOFT_TUTORIAL_12, SOFT_TUTORIAL_13, SOFT_TUTORIAL_14, SOFT_TUTORIAL_15,
+    }
+}
