@@ -227,7 +227,7 @@ namespace Example
 
             game.Menu = Build.Ui("PauseMenu", canvas, false).gameObject;
             Build.Btn("ResumeButton", game.Menu.transform, () => game.Menu.SetActive(false));
-            Build.Btn("QuitButton", game.Menu.transform, () => PlatformManager.Instance.LoadScene(0, true));
+            Build.Btn("QuitButton", game.Menu.transform, () => game.Menu.SetActive(false), () => PlatformManager.Instance.LoadScene(0, true));
 
             game.ResultsScreen = Build.Ui("ResultsScreen", canvas, false).gameObject;
             Transform results = game.ResultsScreen.transform;
@@ -359,6 +359,7 @@ namespace Example
             caller.enabled = false;
             caller.TutorialIndex = index;
             caller.TutorialPanel = Build.Ui("Tutorial", go.transform, false).gameObject;
+            Build.Rend(caller.TutorialPanel, "TutorialBubble");
             Build.Label("Text", caller.TutorialPanel.transform, "Tutorial " + index);
             Build.Btn("CloseButton", caller.TutorialPanel.transform, caller.CloseTutorial);
         }

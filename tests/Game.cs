@@ -46,6 +46,11 @@ namespace Tests
             return string.Concat(commands.Select(run));
         }
 
+        public string Do(params string[][] parts)
+        {
+            return Do(parts.SelectMany(p => p).ToArray());
+        }
+
         public string Show(string path = "")
         {
             return run("show " + path);
