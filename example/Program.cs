@@ -102,7 +102,7 @@ namespace Example
                         return "";
                     case "stick": Gamepad.all[int.Parse(w[1], Inv) - 1].leftStick.SetValue(new Vector2(float.Parse(w[2], Inv), float.Parse(w[3], Inv))); return "";
                     case "south": Gamepad.all[int.Parse(w[1], Inv) - 1].buttonSouth.SetValue(float.Parse(w[2], Inv)); return "";
-                    case "show": return Show(w.Length > 1 ? Find(w[1]) : null);
+                    case "show": return Show(w.Length > 1 ? Find(rest(1)) : null);
                     default: return "unknown command: " + w[0] + "\n";
                 }
             }
