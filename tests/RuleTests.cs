@@ -263,6 +263,26 @@ namespace Tests
             Assert.Equal("Amount text=\"+" + paid + "\"", game.Line("NPC0/MoneyPopup", "Amount"));
         }
 
+        [Fact]
+        public void ARedCandyChangesTheWishAndABlueOneGivesTimeBack()
+        {
+            using var game = new Game(With("PLAYER_SHOP_LEVEL=2"));
+            game.Do(Enter(2));
+            game.Do("seconds 15");
+            object npc = game.Static("UnityEngine.EngineHost", "FindAny", "NPC0"), customer = Part(npc, "CustomerController");
+            var prefabs = (Array)Field(Part(game, "Chest", "ChestController"), "ItemPrefabs");
+            Type obj = prefabs.GetValue(0).GetType().BaseType;
+            object Clone(int index) => obj.GetMethod("Instantiate", new[] { obj }).Invoke(null, new[] { prefabs.GetValue(index) });
+            object wish = Field(customer, "ItemWishColorType");
+            game.Static("UnityEngine.EngineHost", "TriggerEnter", Clone(7), npc);
+            Assert.NotEqual(wish, Field(customer, "ItemWishColorType"));
+            Set(customer, "WaitedTime", 500);
+            game.Static("UnityEngine.EngineHost", "TriggerEnter", Clone(9), npc);
+            Assert.Equal(200, Field(customer, "WaitedTime"));
+            game.Static("UnityEngine.EngineHost", "TriggerEnter", Clone(9), npc);
+            Assert.Equal(0, Field(customer, "WaitedTime"));
+        }
+
         [Theory]
         [InlineData(1, 1, 40, 2, true)]
         [InlineData(1, 1, 39, 1, false)]
