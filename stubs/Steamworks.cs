@@ -1,7 +1,6 @@
 // Plain stand-in for the Steamworks.NET client API (namespace Steamworks), not the real package.
 // Achievements are kept in memory only: nothing is sent anywhere.
-//   Host/tests: SteamUserStats.GetAchievement(name, out achieved), SetAchievementCount(name),
-//               StoreStatsCount, Reset().
+//   Tests: SteamUserStats.GetAchievement(name, out achieved), SetAchievementCount(name).
 using System.Collections.Generic;
 
 namespace Steamworks
@@ -10,9 +9,6 @@ namespace Steamworks
     {
         private static readonly Dictionary<string, bool> s_Achieved = new Dictionary<string, bool>();
         private static readonly Dictionary<string, int> s_SetCalls = new Dictionary<string, int>();
-
-        /// <summary>Host/tests: how many times StoreStats was called.</summary>
-        public static int StoreStatsCount { get; private set; }
 
         public static bool SetAchievement(string pchName)
         {
@@ -45,24 +41,15 @@ namespace Steamworks
 
         public static bool StoreStats()
         {
-            StoreStatsCount++;
             return true;
         }
 
-        /// <summary>Host/tests: how many times SetAchievement(name) was called for this name.</summary>
+        /// <summary>Tests: how many times SetAchievement(name) was called for this name.</summary>
         public static int SetAchievementCount(string pchName)
         {
             int n;
             s_SetCalls.TryGetValue(pchName ?? string.Empty, out n);
             return n;
-        }
-
-        /// <summary>Tests: forgets every achievement and count.</summary>
-        public static void Reset()
-        {
-            s_Achieved.Clear();
-            s_SetCalls.Clear();
-            StoreStatsCount = 0;
         }
     }
 }

@@ -30,8 +30,9 @@ namespace Tests
             Assert.Equal("1", game.Saved()["PRESET_INPUT_PLAYER_2"]);
             game.Do("click Lobby/SettingsButton");
             Assert.EndsWith("options=Story (time)|Story (customers)", game.Line("Settings", "GameMode"));
-            game.Do("click Settings/SettingsBackButton", "click Lobby/QuitButton");
+            game.Do("click Settings/SettingsBackButton", "click Lobby/QuitButton", "click Lobby/WebsiteButton");
             Assert.True((bool)game.Static("UnityEngine.EngineHost", "QuitRequested"));
+            Assert.Single((System.Collections.Generic.List<string>)game.Static("UnityEngine.EngineHost", "OpenedUrls"));
             game.Do("click Lobby/ClearDataButton", "frames 1");
             Assert.True(Shown(game, "Canvas", "TitleScreen"));
             Assert.Equal("0", game.Saved()["PLAYER_MONEY"]);

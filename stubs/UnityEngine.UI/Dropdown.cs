@@ -14,10 +14,6 @@ namespace UnityEngine.UI
         {
             private string m_Text;
 
-            public OptionData()
-            {
-            }
-
             public OptionData(string text)
             {
                 m_Text = text;
@@ -37,13 +33,12 @@ namespace UnityEngine.UI
 
         private List<OptionData> m_Options = new List<OptionData>();
         private int m_Value;
-        private Text m_CaptionText;
         private DropdownEvent m_OnValueChanged = new DropdownEvent();
 
         public List<OptionData> options
         {
             get { return m_Options; }
-            set { m_Options = value ?? new List<OptionData>(); RefreshShownValue(); }
+            set { m_Options = value ?? new List<OptionData>(); }
         }
 
         public DropdownEvent onValueChanged
@@ -52,46 +47,20 @@ namespace UnityEngine.UI
             set { m_OnValueChanged = value; }
         }
 
-        /// <summary>Optional: shows the text of the chosen option after RefreshShownValue.</summary>
-        public Text captionText
-        {
-            get { return m_CaptionText; }
-            set { m_CaptionText = value; RefreshShownValue(); }
-        }
-
         /// <summary>Clamped to the options (ignored while there are none); fires onValueChanged when it changes.</summary>
         public int value
         {
             get { return m_Value; }
-            set { Set(value, true); }
-        }
-
-        public void SetValueWithoutNotify(int input)
-        {
-            Set(input, false);
-        }
-
-        public void RefreshShownValue()
-        {
-            if (m_CaptionText != null)
-                m_CaptionText.text = (m_Value >= 0 && m_Value < m_Options.Count) ? m_Options[m_Value].text : string.Empty;
+            set { Set(value); }
         }
 
         public void AddOptions(List<string> texts)
         {
             foreach (string t in texts)
                 m_Options.Add(new OptionData(t));
-            RefreshShownValue();
         }
 
-        public void ClearOptions()
-        {
-            m_Options.Clear();
-            m_Value = 0;
-            RefreshShownValue();
-        }
-
-        private void Set(int input, bool notify)
+        private void Set(int input)
         {
             if (m_Options.Count == 0)
                 return;
@@ -99,9 +68,7 @@ namespace UnityEngine.UI
             if (v == m_Value)
                 return;
             m_Value = v;
-            RefreshShownValue();
-            if (notify)
-                m_OnValueChanged.Invoke(v);
+            m_OnValueChanged.Invoke(v);
         }
     }
 

@@ -8,18 +8,11 @@ namespace UnityEngine.UI
     public abstract class Graphic : UIBehaviour
     {
         private Color m_Color = Color.white;
-        private bool m_RaycastTarget = true;
 
         public virtual Color color
         {
             get { return m_Color; }
             set { m_Color = value; }
-        }
-
-        public virtual bool raycastTarget
-        {
-            get { return m_RaycastTarget; }
-            set { m_RaycastTarget = value; }
         }
     }
 
@@ -30,7 +23,6 @@ namespace UnityEngine.UI
     public class Text : MaskableGraphic
     {
         private string m_Text = string.Empty;
-        private int m_FontSize = 14;
         private int m_ResizeTextMaxSize = 40;
 
         /// <summary>Never null: null is stored as the empty string.</summary>
@@ -38,12 +30,6 @@ namespace UnityEngine.UI
         {
             get { return m_Text; }
             set { m_Text = value ?? string.Empty; }
-        }
-
-        public int fontSize
-        {
-            get { return m_FontSize; }
-            set { m_FontSize = value; }
         }
 
         /// <summary>Upper font size for best fit; only kept.</summary>

@@ -1,6 +1,5 @@
 // Plain stand-in for Unity's UI package (UnityEngine.UI selectables: Selectable, Button, Toggle), not the real package.
-// There is no EventSystem: Select() records the selection in Selectable.CurrentSelected, and the host
-// "clicks" with Press(), which acts like a pointer click or submit (only when active and interactable).
+// There is no EventSystem: Select() selects nothing, and the host clicks by invoking onClick or setting isOn.
 using System;
 using UnityEngine;
 using UnityEngine.Events;
@@ -12,30 +11,15 @@ namespace UnityEngine.UI
     {
         private bool m_Interactable = true;
 
-        /// <summary>The selectable last selected (the stand-in for the EventSystem's current selection).</summary>
-        public static Selectable CurrentSelected { get; set; }
-
         public bool interactable
         {
             get { return m_Interactable; }
             set { m_Interactable = value; }
         }
 
-        public virtual bool IsInteractable()
-        {
-            return m_Interactable;
-        }
-
-        /// <summary>Makes this the current selection, whether interactable or not (as in Unity).</summary>
+        /// <summary>No EventSystem keeps the selection, so nothing happens.</summary>
         public virtual void Select()
         {
-            CurrentSelected = this;
-        }
-
-        /// <summary>Host-facing: true when this component is the current selection.</summary>
-        public bool IsSelected()
-        {
-            return CurrentSelected == this;
         }
     }
 
@@ -52,15 +36,6 @@ namespace UnityEngine.UI
         {
             get { return m_OnClick; }
             set { m_OnClick = value; }
-        }
-
-        /// <summary>Host-facing click: invokes onClick only when active and interactable; returns whether it did.</summary>
-        public bool Press()
-        {
-            if (!IsActive() || !IsInteractable())
-                return false;
-            m_OnClick.Invoke();
-            return true;
         }
     }
 
@@ -84,30 +59,15 @@ namespace UnityEngine.UI
         public bool isOn
         {
             get { return m_IsOn; }
-            set { Set(value, true); }
+            set { Set(value); }
         }
 
-        public void SetIsOnWithoutNotify(bool value)
-        {
-            Set(value, false);
-        }
-
-        /// <summary>Host-facing click: flips isOn only when active and interactable; returns whether it did.</summary>
-        public bool Press()
-        {
-            if (!IsActive() || !IsInteractable())
-                return false;
-            isOn = !isOn;
-            return true;
-        }
-
-        private void Set(bool value, bool notify)
+        private void Set(bool value)
         {
             if (m_IsOn == value)
                 return;
             m_IsOn = value;
-            if (notify)
-                m_OnValueChanged.Invoke(m_IsOn);
+            m_OnValueChanged.Invoke(m_IsOn);
         }
     }
 }

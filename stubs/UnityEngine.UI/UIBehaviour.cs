@@ -3,13 +3,8 @@ using UnityEngine;
 
 namespace UnityEngine.EventSystems
 {
-    /// <summary>Base of the UI components: a MonoBehaviour that can tell whether it is live.</summary>
+    /// <summary>Base of the UI components.</summary>
     public abstract class UIBehaviour : MonoBehaviour
     {
-        /// <summary>True while the component is enabled and its GameObject is active in the hierarchy.</summary>
-        public virtual bool IsActive()
-        {
-            return isActiveAndEnabled;
-        }
     }
 }

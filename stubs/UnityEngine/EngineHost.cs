@@ -4,7 +4,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
@@ -35,10 +34,8 @@ namespace UnityEngine
 
         public static void TriggerEnter(GameObject a, GameObject b) => Contact(a, b, "OnTriggerEnter", true);
         public static void TriggerExit(GameObject a, GameObject b) => Contact(a, b, "OnTriggerExit", true);
-        public static void TriggerStay(GameObject a, GameObject b) => Contact(a, b, "OnTriggerStay", true);
         public static void Collide(GameObject a, GameObject b, float impulse = 1f) => Contact(a, b, "OnCollisionEnter", false, impulse);
         public static void CollideStay(GameObject a, GameObject b) => Contact(a, b, "OnCollisionStay", false, 1f);
-        public static void CollideExit(GameObject a, GameObject b) => Contact(a, b, "OnCollisionExit", false, 0f);
 
         static Collider ColliderOf(GameObject g) => g.GetComponent<Collider>() ?? g.AddComponent<BoxCollider>();
 
@@ -71,7 +68,7 @@ namespace UnityEngine
             foreach (GameObject g in root.Subtree(true))
                 foreach (MonoBehaviour m in g.components.OfType<MonoBehaviour>())
                 {
-                    Engine.StopCoroutines(m); Engine.CancelInvokes(m, null);
+                    Engine.StopCoroutines(m); Engine.CancelInvokes(m);
                     m.enabledState = false;
                 }
         }
@@ -86,18 +83,5 @@ namespace UnityEngine
 
         /// <summary>GameObject.Find that also finds inactive objects (never prefab templates).</summary>
         public static GameObject FindAny(string nameOrPath) => Engine.FindByPath(nameOrPath, true);
-
-        public static void Reset()
-        {
-            Engine.ResetAll();
-            Input.ResetState();
-            Random.ResetState();
-            QuitRequested = false;
-            OpenedUrls.Clear();
-            Errors.Clear();
-            Application.ResetState();
-            Cursor.visible = true; Cursor.lockState = CursorLockMode.None;
-            SceneManager.ResetState();
-        }
     }
 }

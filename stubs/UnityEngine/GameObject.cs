@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
@@ -16,7 +15,6 @@ namespace UnityEngine
         Transform tr;
         string tagValue = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, Type.EmptyTypes) { }
         public GameObject(string name, params Type[] components)
         {
@@ -33,7 +31,6 @@ namespace UnityEngine
         public string tag { get { return tagValue; } set { tagValue = value ?? "Untagged"; } }
         public int layer { get; set; }
         public bool CompareTag(string t) => tagValue == t;
-        public Scene scene => new Scene(RootScene);
 
         internal SceneData RootScene { get { Transform t = tr; while (t.parentT != null) t = t.parentT; return t.gameObject.sceneData; } }
         internal bool IsTemplate => RootScene == Engine.prefabScene;
@@ -69,10 +66,8 @@ namespace UnityEngine
                 if (type == typeof(RectTransform) && !(tr is RectTransform)) ReplaceTransform(new RectTransform());
                 return tr;
             }
-            if (type.IsDefined(typeof(DisallowMultipleComponent), true) && GetComponent(type) != null) return null;
             foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (Type req in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-                    if (req != null && GetComponent(req) == null) AddComponent(req);
+                if (rc.m_Type0 != null && GetComponent(rc.m_Type0) == null) AddComponent(rc.m_Type0);
             var c = (Component)Activator.CreateInstance(type, true);
             AttachComponent(c);
             if (c is MonoBehaviour mb) Engine.Refresh(mb);
@@ -95,7 +90,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() { foreach (Component c in components) if (c is T t) return t; return default(T); }
         public Component GetComponent(Type type) { foreach (Component c in components) if (type.IsInstanceOfType(c)) return c; return null; }
-        public bool TryGetComponent<T>(out T component) { component = GetComponent<T>(); return component != null; }
         public T[] GetComponents<T>() => components.OfType<T>().ToArray();
         public Component[] GetComponents(Type type) => components.Where(type.IsInstanceOfType).ToArray();
 
@@ -106,26 +100,9 @@ namespace UnityEngine
             foreach (Transform c in tr.children.ToArray())
                 foreach (GameObject g in c.gameObject.Subtree(includeInactive)) yield return g;
         }
-        internal IEnumerable<GameObject> Ancestry() { for (Transform t = tr; t != null; t = t.parentT) yield return t.gameObject; }
-
-        // Inactive objects are skipped unless includeInactive (the start object counts only its own activeSelf chain).
-        public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
-        public T GetComponentInChildren<T>(bool includeInactive) => (includeInactive || ActiveChain) ? GetComponentsInChildrenSeq<T>(includeInactive).FirstOrDefault() : default(T);
-        public Component GetComponentInChildren(Type type, bool includeInactive = false) => GetComponentsInChildren(type, includeInactive).FirstOrDefault();
-        public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
-        public T[] GetComponentsInChildren<T>(bool includeInactive) => (includeInactive || ActiveChain) ? GetComponentsInChildrenSeq<T>(includeInactive).ToArray() : new T[0];
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
-            => (includeInactive || ActiveChain) ? Subtree(includeInactive).SelectMany(g => g.components).Where(type.IsInstanceOfType).ToArray() : new Component[0];
-        IEnumerable<T> GetComponentsInChildrenSeq<T>(bool includeInactive) => Subtree(includeInactive).SelectMany(g => g.components).OfType<T>();
-
-        public T GetComponentInParent<T>() => GetComponentInParent<T>(false);
-        public T GetComponentInParent<T>(bool includeInactive) => Ancestry().Where(g => includeInactive || g.ActiveChain).SelectMany(g => g.components).OfType<T>().FirstOrDefault();
-        public T[] GetComponentsInParent<T>(bool includeInactive = false) => Ancestry().Where(g => includeInactive || g.ActiveChain).SelectMany(g => g.components).OfType<T>().ToArray();
 
         // ---- finding ----
         public static GameObject Find(string name) => Engine.FindByPath(name, false);
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
-        public static GameObject FindGameObjectWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
         public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.LiveObjects(false).Where(g => g.tagValue == tag).ToArray();
     }
 }

@@ -1,5 +1,5 @@
 // Plain stand-in for Unity's legacy Input and KeyCode: key and axis state fed by EngineHost
-// (PressKey, HoldKey, ReleaseKey, SetAxis), "down/up this frame" flags per simulated frame. Not the
+// (PressKey, HoldKey, ReleaseKey, SetAxis), "down this frame" flags per simulated frame. Not the
 // real engine.
 using System;
 using System.Collections.Generic;
@@ -29,7 +29,7 @@ namespace UnityEngine
 
     public static class Input
     {
-        static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
+        static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> queuedPress = new HashSet<KeyCode>(), queuedHold = new HashSet<KeyCode>(), queuedRelease = new HashSet<KeyCode>(), autoRelease = new HashSet<KeyCode>();
         internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         static readonly Dictionary<string, KeyCode> byName = new Dictionary<string, KeyCode>();
@@ -72,40 +72,22 @@ namespace UnityEngine
 
         internal static void BeginFrame()
         {
-            down.Clear(); up.Clear();
-            foreach (KeyCode k in autoRelease) if (held.Remove(k)) up.Add(k);
+            down.Clear();
+            foreach (KeyCode k in autoRelease) held.Remove(k);
             autoRelease.Clear();
-            foreach (KeyCode k in queuedRelease) if (held.Remove(k)) up.Add(k);
+            foreach (KeyCode k in queuedRelease) held.Remove(k);
             foreach (KeyCode k in queuedPress) { if (held.Add(k)) autoRelease.Add(k); down.Add(k); }
             foreach (KeyCode k in queuedHold) { if (held.Add(k)) down.Add(k); autoRelease.Remove(k); }
             queuedPress.Clear(); queuedHold.Clear(); queuedRelease.Clear();
         }
-        internal static void EndFrame() { down.Clear(); up.Clear(); }
-        internal static void ResetState()
-        {
-            held.Clear(); down.Clear(); up.Clear(); queuedPress.Clear(); queuedHold.Clear(); queuedRelease.Clear(); autoRelease.Clear();
-            axes.Clear(); mousePosition = Vector3.zero;
-        }
+        internal static void EndFrame() { down.Clear(); }
 
         public static bool GetKey(KeyCode key) => held.Contains(key);
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
-        public static bool GetKeyUp(KeyCode key) => up.Contains(key);
-        public static bool GetKey(string name) => held.Contains(ParseKey(name));
         public static bool GetKeyDown(string name) => down.Contains(ParseKey(name));
-        public static bool GetKeyUp(string name) => up.Contains(ParseKey(name));
-        public static bool GetMouseButton(int button) => GetKey(KeyCode.Mouse0 + button);
-        public static bool GetMouseButtonDown(int button) => GetKeyDown(KeyCode.Mouse0 + button);
-        public static bool GetMouseButtonUp(int button) => GetKeyUp(KeyCode.Mouse0 + button);
         public static bool anyKey => held.Count > 0;
-        public static bool anyKeyDown => down.Count > 0;
-        public static Vector3 mousePosition { get; internal set; }
 
         /// <summary>The value the host set (0 when never set); no smoothing.</summary>
         public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out float v) ? v : 0f;
-        public static float GetAxisRaw(string axisName) { float v = GetAxis(axisName); return v > 0 ? 1f : v < 0 ? -1f : 0f; }
-
-        /// <summary>Unity's default "Submit" and "Cancel" buttons.</summary>
-        public static bool GetButtonDown(string name) => name == "Submit" ? GetKeyDown(KeyCode.Return) || GetKeyDown(KeyCode.KeypadEnter) || GetKeyDown(KeyCode.JoystickButton0)
-            : name == "Cancel" && (GetKeyDown(KeyCode.Escape) || GetKeyDown(KeyCode.JoystickButton1));
     }
 }

@@ -13,14 +13,10 @@ namespace UnityEngine
 #pragma warning disable CS0660, CS0661
     public class Object
     {
-        static int nextId;
-        readonly int instanceId = ++nextId;
         string objName = "";
         internal bool destroyed;
 
         public virtual string name { get { return objName; } set { objName = value ?? ""; } }
-        public int GetInstanceID() => instanceId;
-        public override string ToString() => name + " (" + GetType().FullName + ")";
 
         internal static bool Alive(Object o) => !(o is null) && !o.destroyed;
         public static bool operator ==(Object a, Object b)
@@ -40,7 +36,6 @@ namespace UnityEngine
             if (t > 0f) Engine.timedDestroy.Add(new KeyValuePair<Object, double>(obj, Engine.time + t));
             else if (!Engine.pendingDestroy.Contains(obj)) Engine.pendingDestroy.Add(obj);
         }
-        public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
 
         public static void DontDestroyOnLoad(Object target)
         {
@@ -51,28 +46,15 @@ namespace UnityEngine
         }
 
         // ---- instantiation ----
-        public static Object Instantiate(Object original) => Cloner.Clone(original, null, false, null, null);
-        public static Object Instantiate(Object original, Transform parent) => Cloner.Clone(original, parent, false, null, null);
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) => Cloner.Clone(original, parent, instantiateInWorldSpace, null, null);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Cloner.Clone(original, null, true, position, rotation);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) => Cloner.Clone(original, parent, true, position, rotation);
-        public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null, false, null, null);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Cloner.Clone(original, parent, false, null, null);
-        public static T Instantiate<T>(T original, Transform parent, bool instantiateInWorldSpace) where T : Object => (T)Cloner.Clone(original, parent, instantiateInWorldSpace, null, null);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Cloner.Clone(original, null, true, position, rotation);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Cloner.Clone(original, parent, true, position, rotation);
+        public static Object Instantiate(Object original) => Cloner.Clone(original, null, null, null);
+        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Cloner.Clone(original, parent, null, null);
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Cloner.Clone(original, null, position, rotation);
 
         internal Object ShallowCopy() => (Object)MemberwiseClone();
 
         // ---- finding ----
-        public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T), false);
-        public static T FindObjectOfType<T>(bool includeInactive) where T : Object => (T)FindObjectOfType(typeof(T), includeInactive);
-        public static Object FindObjectOfType(Type type) => FindObjectOfType(type, false);
-        public static Object FindObjectOfType(Type type, bool includeInactive) => Engine.FindObjects(type, includeInactive).FirstOrDefault();
+        public static T FindObjectOfType<T>() where T : Object => (T)Engine.FindObjects(typeof(T), false).FirstOrDefault();
         public static T[] FindObjectsOfType<T>() where T : Object => Engine.FindObjects(typeof(T), false).Cast<T>().ToArray();
-        public static T[] FindObjectsOfType<T>(bool includeInactive) where T : Object => Engine.FindObjects(typeof(T), includeInactive).Cast<T>().ToArray();
-        public static Object[] FindObjectsOfType(Type type) => Engine.FindObjects(type, false).ToArray();
-        public static Object[] FindObjectsOfType(Type type, bool includeInactive) => Engine.FindObjects(type, includeInactive).ToArray();
     }
 #pragma warning restore CS0660, CS0661
 
@@ -84,7 +66,7 @@ namespace UnityEngine
             public readonly Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
         }
 
-        internal static Object Clone(Object original, Transform parent, bool worldSpace, Vector3? pos, Quaternion? rot)
+        internal static Object Clone(Object original, Transform parent, Vector3? pos, Quaternion? rot)
         {
             if (!Object.Alive(original)) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject srcRoot = original as GameObject ?? (original as Component)?.gameObject;
@@ -117,11 +99,7 @@ namespace UnityEngine
                 rt.localPosition = srcRoot.transform.localPosition;
                 rt.localRotation = srcRoot.transform.localRotation;
                 rt.localScale = srcRoot.transform.localScale;
-                if (parent != null)
-                {
-                    rt.SetParent(parent, worldSpace && !pos.HasValue);
-                    if (worldSpace && !pos.HasValue) { rt.position = srcRoot.transform.position; rt.rotation = srcRoot.transform.rotation; }
-                }
+                if (parent != null) rt.SetParent(parent, false);
                 else root.sceneData = Engine.activeScene;
                 if (pos.HasValue) { rt.position = pos.Value; rt.rotation = rot.Value; }
             }

@@ -7,14 +7,13 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
     internal sealed class SceneData
     {
-        public readonly string name; public readonly int buildIndex; public readonly int handle;
-        public SceneData(string name, int buildIndex, int handle) { this.name = name; this.buildIndex = buildIndex; this.handle = handle; }
+        public readonly string name;
+        public SceneData(string name) { this.name = name; }
     }
 
     internal static class Engine
@@ -31,35 +30,20 @@ namespace UnityEngine
 
         // scenes
         internal static readonly Dictionary<int, KeyValuePair<string, Action>> registeredScenes = new Dictionary<int, KeyValuePair<string, Action>>();
-        static int nextHandle;
-        internal static SceneData activeScene = new SceneData("", -1, ++nextHandle);
-        internal static SceneData ddolScene = new SceneData("DontDestroyOnLoad", -1, ++nextHandle);
-        internal static SceneData prefabScene = new SceneData("", -1, ++nextHandle);
+        internal static SceneData activeScene = new SceneData("");
+        internal static SceneData ddolScene = new SceneData("DontDestroyOnLoad");
+        internal static SceneData prefabScene = new SceneData("");
         internal static int? pendingLoad;
         /// <summary>While above 0, Awake and OnEnable wait (scene build, Instantiate's copying).</summary>
         internal static int suspend;
 
         // time
-        internal static double time, unscaledTime, realtime, fixedTime, fixedAccum;
+        internal static double time, realtime, fixedTime, fixedAccum;
         internal static float deltaTime, unscaledDeltaTime, timeScale = 1f;
         internal static float? fixedDeltaSetting;
-        internal static int frameCount, fixedCount;
+        internal static int frameCount;
         internal static bool inFixed, inEndOfFrame;
         internal static float FixedDelta => fixedDeltaSetting ?? EngineHost.FrameTime;
-
-        internal static void ResetAll()
-        {
-            foreach (GameObject g in objects) { g.destroyed = true; foreach (Component c in g.components) c.destroyed = true; }
-            objects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); pendingDestroy.Clear(); timedDestroy.Clear();
-            registeredScenes.Clear();
-            activeScene = new SceneData("", -1, ++nextHandle);
-            ddolScene = new SceneData("DontDestroyOnLoad", -1, ++nextHandle);
-            prefabScene = new SceneData("", -1, ++nextHandle);
-            pendingLoad = null; suspend = 0;
-            time = unscaledTime = realtime = fixedTime = fixedAccum = 0;
-            deltaTime = unscaledDeltaTime = 0; timeScale = 1f; fixedDeltaSetting = null;
-            frameCount = fixedCount = 0; inFixed = inEndOfFrame = false;
-        }
 
         // ---- messages by name ----
         static readonly Dictionary<(Type, string, int), MethodInfo> methodCache = new Dictionary<(Type, string, int), MethodInfo>();
@@ -182,7 +166,7 @@ namespace UnityEngine
             {
                 if (b.started || !b.awoken || !b.enabledState || b.destroyed || pendingDestroy.Contains(b) || pendingDestroy.Contains(b.go)) continue;
                 b.started = true;
-                if (Call(b, "Start") is IEnumerator e) StartCoroutine(b, e, "Start");
+                if (Call(b, "Start") is IEnumerator e) StartCoroutine(b, e);
             }
         }
 
@@ -192,7 +176,7 @@ namespace UnityEngine
             frameCount++;
             unscaledDeltaTime = EngineHost.FrameTime;
             deltaTime = EngineHost.FrameTime * timeScale;
-            time += deltaTime; unscaledTime += unscaledDeltaTime; realtime += unscaledDeltaTime;
+            time += deltaTime; realtime += unscaledDeltaTime;
             Input.BeginFrame();
 
             if (pendingLoad.HasValue) { int index = pendingLoad.Value; pendingLoad = null; LoadNow(index); }
@@ -202,10 +186,9 @@ namespace UnityEngine
             int steps = 0;
             while (fixedAccum >= FixedDelta - Tolerance && FixedDelta > 0 && steps < 10)
             {
-                fixedAccum -= FixedDelta; steps++; fixedCount++; fixedTime += FixedDelta;
+                fixedAccum -= FixedDelta; steps++; fixedTime += FixedDelta;
                 inFixed = true;
                 try { RunMessage(t => t.fixedUpdate); } finally { inFixed = false; }
-                RunCoroutines(Coroutine.Wait.Fixed);
             }
             if (steps == 10) fixedAccum = 0;
 
@@ -222,7 +205,7 @@ namespace UnityEngine
         }
 
         // ---- coroutines ----
-        internal static Coroutine StartCoroutine(MonoBehaviour b, IEnumerator routine, string methodName)
+        internal static Coroutine StartCoroutine(MonoBehaviour b, IEnumerator routine)
         {
             if (routine == null) { Debug.LogError("StartCoroutine: routine is null"); return null; }
             if (b.destroyed || !b.go.activeInHierarchy)
@@ -230,7 +213,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + b.name + "' is inactive!");
                 return null;
             }
-            var co = new Coroutine { owner = b, routine = routine, methodName = methodName };
+            var co = new Coroutine { owner = b };
             co.stack.Push(routine);
             b.coroutines.Add(co);
             coroutines.Add(co);
@@ -276,7 +259,6 @@ namespace UnityEngine
                     case WaitForSeconds w: co.wait = Coroutine.Wait.Scaled; co.waitUntil = time + w.seconds; break;
                     case WaitForSecondsRealtime r: co.wait = Coroutine.Wait.Realtime; co.waitUntil = realtime + r.waitTime; break;
                     case WaitForEndOfFrame _: co.wait = Coroutine.Wait.EndOfFrame; if (inEndOfFrame) co.waitFrame++; break;
-                    case WaitForFixedUpdate _: co.wait = Coroutine.Wait.Fixed; co.waitFixed = fixedCount + 1; break;
                     case Coroutine c: co.wait = Coroutine.Wait.Routine; co.waitFor = c; break;
                     default: co.wait = Coroutine.Wait.NextFrame; break;
                 }
@@ -289,7 +271,6 @@ namespace UnityEngine
             switch (co.wait)
             {
                 case Coroutine.Wait.EndOfFrame: return phase == Coroutine.Wait.EndOfFrame && frameCount >= co.waitFrame;
-                case Coroutine.Wait.Fixed: return phase == Coroutine.Wait.Fixed && fixedCount >= co.waitFixed;
                 case Coroutine.Wait.Routine: return phase == Coroutine.Wait.NextFrame && (co.waitFor.done || co.waitFor.owner.destroyed);
                 case Coroutine.Wait.Scaled: return phase == Coroutine.Wait.NextFrame && frameCount > co.waitFrame && time >= co.waitUntil - Tolerance;
                 case Coroutine.Wait.Realtime: return phase == Coroutine.Wait.NextFrame && frameCount > co.waitFrame && realtime >= co.waitUntil - Tolerance;
@@ -303,9 +284,9 @@ namespace UnityEngine
         }
 
         // ---- Invoke ----
-        internal static void CancelInvokes(MonoBehaviour b, string method)
+        internal static void CancelInvokes(MonoBehaviour b)
         {
-            foreach (InvokeEntry e in invokes) if (ReferenceEquals(e.owner, b) && (method == null || e.method == method)) e.cancelled = true;
+            foreach (InvokeEntry e in invokes) if (ReferenceEquals(e.owner, b)) e.cancelled = true;
         }
 
         static void RunInvokes()
@@ -315,8 +296,8 @@ namespace UnityEngine
                 if (e.cancelled) continue;
                 if (e.owner.destroyed) { e.cancelled = true; continue; }
                 if (frameCount <= e.frame || time < e.at - Tolerance) continue;
-                if (e.repeat > 0f) { e.at += e.repeat; e.frame = frameCount; } else e.cancelled = true;
-                if (FindMethod(e.owner.GetType(), e.method, 0) == null) { Debug.LogError("Trying to Invoke method: " + e.owner.GetType().Name + "." + e.method + " couldn't be called."); e.cancelled = true; continue; }
+                e.cancelled = true;
+                if (FindMethod(e.owner.GetType(), e.method, 0) == null) { Debug.LogError("Trying to Invoke method: " + e.owner.GetType().Name + "." + e.method + " couldn't be called."); continue; }
                 Call(e.owner, e.method);
             }
         }
@@ -348,7 +329,7 @@ namespace UnityEngine
                 List<MonoBehaviour> scripts = all.SelectMany(g => g.components).OfType<MonoBehaviour>().ToList();
                 foreach (MonoBehaviour b in scripts)
                 {
-                    StopCoroutines(b); CancelInvokes(b, null);
+                    StopCoroutines(b); CancelInvokes(b);
                     if (b.enabledState) { b.enabledState = false; Call(b, "OnDisable"); }
                 }
                 foreach (MonoBehaviour b in scripts) if (b.awoken && !b.destroyed) Call(b, "OnDestroy");
@@ -362,7 +343,7 @@ namespace UnityEngine
             {
                 if (c is MonoBehaviour b)
                 {
-                    StopCoroutines(b); CancelInvokes(b, null);
+                    StopCoroutines(b); CancelInvokes(b);
                     if (b.enabledState) { b.enabledState = false; Call(b, "OnDisable"); }
                     if (b.awoken) Call(b, "OnDestroy");
                     behaviours.Remove(b);
@@ -383,12 +364,11 @@ namespace UnityEngine
             }
             foreach (GameObject g in objects.ToArray())
                 if (!g.destroyed && g.transform.parentT == null && g.sceneData != ddolScene && g.sceneData != prefabScene) DestroyNow(g);
-            activeScene = new SceneData(entry.Key, buildIndex, ++nextHandle);
+            activeScene = new SceneData(entry.Key);
             suspend++;
             try { entry.Value?.Invoke(); }
             finally { suspend--; }
             RefreshObjects(objects);
-            SceneManager.RaiseLoaded(new Scene(activeScene));
         }
 
         // ---- finding ----

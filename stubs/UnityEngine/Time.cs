@@ -9,19 +9,9 @@ namespace UnityEngine
         /// <summary>Scaled frame step (fixedDeltaTime inside FixedUpdate, as in Unity).</summary>
         public static float deltaTime => Engine.inFixed ? Engine.FixedDelta : Engine.deltaTime;
         public static float unscaledDeltaTime => Engine.unscaledDeltaTime;
-        public static float smoothDeltaTime => Engine.deltaTime;
         /// <summary>Fixed step; defaults to EngineHost.FrameTime, so FixedUpdate runs once per frame at timeScale 1 and not at all at timeScale 0.</summary>
         public static float fixedDeltaTime { get { return Engine.FixedDelta; } set { Engine.fixedDeltaSetting = value > 0 ? value : (float?)null; } }
-        public static float fixedUnscaledDeltaTime => Engine.FixedDelta;
         public static float time => (float)(Engine.inFixed ? Engine.fixedTime : Engine.time);
-        public static float fixedTime => (float)Engine.fixedTime;
-        public static float unscaledTime => (float)Engine.unscaledTime;
-        public static float realtimeSinceStartup => (float)Engine.realtime;
-        public static double realtimeSinceStartupAsDouble => Engine.realtime;
-        public static double timeAsDouble => Engine.time;
-        public static float timeSinceLevelLoad => (float)(Engine.time - SceneManagement.SceneManager.loadTime);
-        public static int frameCount => Engine.frameCount;
-        public static float maximumDeltaTime { get; set; } = 0.3333333f;
         public static float timeScale
         {
             get { return Engine.timeScale; }
