@@ -83,16 +83,38 @@ namespace Tests
         }
 
         /// <summary>
+        /// The component of that type name on a live object of this run (an object of the run's
+        /// UnityEngine.GameObject type).
+        /// </summary>
+        public static object Part(object go, string component)
+        {
+            Type any = go.GetType().Assembly.GetType("UnityEngine.Component");
+            return ((Array)go.GetType().GetMethod("GetComponents", new[] { typeof(Type) }).Invoke(go, new object[] { any })).Cast<object>().First(x => x.GetType().Name == component);
+        }
+
+        public object Part(string path, string component)
+        {
+            return Part(Static("UnityEngine.EngineHost", "FindAny", path), component);
+        }
+
+        /// <summary>
         /// A field or property of a component of a live object, e.g. Get("Main Camera", "BloomOptimized", "intensity").
         /// </summary>
         public object Get(string path, string component, string member)
         {
-            Type host = context.Assemblies.Select(a => a.GetType("UnityEngine.EngineHost")).First(x => x != null);
-            object go = host.GetMethod("FindAny").Invoke(null, new object[] { path });
-            Type any = host.Assembly.GetType("UnityEngine.Component");
-            object c = ((Array)go.GetType().GetMethod("GetComponents", new[] { typeof(Type) }).Invoke(go, new object[] { any })).Cast<object>().First(x => x.GetType().Name == component);
+            object c = Part(path, component);
             MemberInfo m = c.GetType().GetMember(member, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance)[0];
             return m is FieldInfo f ? f.GetValue(c) : ((PropertyInfo)m).GetValue(c);
+        }
+
+        /// <summary>
+        /// A new copy of one of the stage's item prefabs, by its index in the chest's ItemPrefabs.
+        /// </summary>
+        public object CloneItem(int index)
+        {
+            var prefabs = (Array)Get("Chest", "ChestController", "ItemPrefabs");
+            Type obj = prefabs.GetValue(0).GetType().BaseType;
+            return obj.GetMethod("Instantiate", new[] { obj }).Invoke(null, new[] { prefabs.GetValue(index) });
         }
 
         public string Scene()

@@ -15,14 +15,6 @@ namespace Tests
     {
         private const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
 
-        private static object Part(object go, string component)
-        {
-            Type c = go.GetType().Assembly.GetType("UnityEngine.Component");
-            var all = (IEnumerable)go.GetType().GetMethod("GetComponents", new[] { typeof(Type) }).Invoke(go, new object[] { c });
-            return all.Cast<object>().First(x => x.GetType().Name == component);
-        }
-
-        private static object Part(Game game, string path, string component) => Part(game.Static("UnityEngine.EngineHost", "FindAny", path), component);
         private static object Field(object o, string name) => o.GetType().GetField(name, Any).GetValue(o);
         private static void Set(object o, string name, object value) => o.GetType().GetField(name, Any).SetValue(o, value);
         private static object Save(Game game, string name) => game.Static("SaveFileConstants+SAVECONSTS", name);
@@ -224,7 +216,7 @@ namespace Tests
                 "PRESET_PLAYER_ENABLED_2=" + (players > 1 ? 1 : 0), "PRESET_PLAYER_ENABLED_3=" + (players > 2 ? 1 : 0)));
             game.Do(Enter(3));
             game.Do("seconds 6");
-            object range = Field(Part(game, spawner, "NPCSpawnManager"), "SpawnTimeRange");
+            object range = Field(game.Part(spawner, "NPCSpawnManager"), "SpawnTimeRange");
             Assert.Equal(min, (float)Field(range, "x"), 3);
             Assert.Equal(max, (float)Field(range, "y"), 3);
             if (spawner == "EliteSlimeSpawner")
@@ -249,17 +241,14 @@ namespace Tests
             game.Do(Enter(2));
             game.Do("seconds 15");
             object npc = game.Static("UnityEngine.EngineHost", "FindAny", "NPC0"), colour = game.Static("ColorManager+ColorType", wish);
-            Set(Part(npc, "CustomerController"), "ItemWishColorType", colour);
-            Set(Part(npc, "CustomerController"), "WishHugeFlask", huge);
-            var prefabs = (Array)Field(Part(game, "Chest", "ChestController"), "ItemPrefabs");
-            Type obj = prefabs.GetValue(0).GetType().BaseType;
-            object Clone(int index) => obj.GetMethod("Instantiate", new[] { obj }).Invoke(null, new[] { prefabs.GetValue(index) });
-            if (candy) game.Static("UnityEngine.EngineHost", "TriggerEnter", Clone(8), npc);
-            object potion = Clone(huge ? 6 : 5);
-            Set(Part(potion, "ItemInfo"), "ItemColorType", colour);
-            Set(Part(potion, "ItemInfo"), "giveTips", tips);
+            Set(Game.Part(npc, "CustomerController"), "ItemWishColorType", colour);
+            Set(Game.Part(npc, "CustomerController"), "WishHugeFlask", huge);
+            if (candy) game.Static("UnityEngine.EngineHost", "TriggerEnter", game.CloneItem(8), npc);
+            object potion = game.CloneItem(huge ? 6 : 5);
+            Set(Game.Part(potion, "ItemInfo"), "ItemColorType", colour);
+            Set(Game.Part(potion, "ItemInfo"), "giveTips", tips);
             game.Static("UnityEngine.EngineHost", "TriggerEnter", potion, npc);
-            Assert.Equal(paid, Field(Part(game, "GameManager", "GamePlayManager"), "Money"));
+            Assert.Equal(paid, Field(game.Part("GameManager", "GamePlayManager"), "Money"));
             Assert.Equal("Amount text=\"+" + paid + "\"", game.Line("NPC0/MoneyPopup", "Amount"));
         }
 
@@ -269,17 +258,14 @@ namespace Tests
             using var game = new Game(With("PLAYER_SHOP_LEVEL=2"));
             game.Do(Enter(2));
             game.Do("seconds 15");
-            object npc = game.Static("UnityEngine.EngineHost", "FindAny", "NPC0"), customer = Part(npc, "CustomerController");
-            var prefabs = (Array)Field(Part(game, "Chest", "ChestController"), "ItemPrefabs");
-            Type obj = prefabs.GetValue(0).GetType().BaseType;
-            object Clone(int index) => obj.GetMethod("Instantiate", new[] { obj }).Invoke(null, new[] { prefabs.GetValue(index) });
+            object npc = game.Static("UnityEngine.EngineHost", "FindAny", "NPC0"), customer = Game.Part(npc, "CustomerController");
             object wish = Field(customer, "ItemWishColorType");
-            game.Static("UnityEngine.EngineHost", "TriggerEnter", Clone(7), npc);
+            game.Static("UnityEngine.EngineHost", "TriggerEnter", game.CloneItem(7), npc);
             Assert.NotEqual(wish, Field(customer, "ItemWishColorType"));
             Set(customer, "WaitedTime", 500);
-            game.Static("UnityEngine.EngineHost", "TriggerEnter", Clone(9), npc);
+            game.Static("UnityEngine.EngineHost", "TriggerEnter", game.CloneItem(9), npc);
             Assert.Equal(200, Field(customer, "WaitedTime"));
-            game.Static("UnityEngine.EngineHost", "TriggerEnter", Clone(9), npc);
+            game.Static("UnityEngine.EngineHost", "TriggerEnter", game.CloneItem(9), npc);
             Assert.Equal(0, Field(customer, "WaitedTime"));
         }
 
@@ -291,7 +277,7 @@ namespace Tests
         public void TheHighestStageOpenedRaisesTheShopLevelAtItsGoal(int level, int stage, int money, int after, bool shopTutorial)
         {
             using var game = new Game(With("PLAYER_SHOP_LEVEL=" + level));
-            object story = Part(game, "MenuManager", "StoryManager");
+            object story = game.Part("MenuManager", "StoryManager");
             Set(story, "CurrentMoney", money);
             story.GetType().GetMethod("CheckStageCondition").Invoke(story, new object[] { stage });
             Assert.Equal(after.ToString(), game.Saved()["PLAYER_SHOP_LEVEL"]);
