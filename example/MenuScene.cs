@@ -15,6 +15,10 @@ namespace Example
 {
     public static partial class Scenes
     {
+        // The stock of each station and decoration card; the stage unlocks one more per unit.
+        private static readonly int[] ShopObjectStock = { 3, 2, 2, 3, 2, 1, 2, 2, 3, 3 };
+        private static readonly int[] ShopDecorationStock = { 1, 1, 2, 1, 1, 1, 2, 1, 2, 1 };
+
         private static void MainMenu()
         {
             Camera cam = Common(out AudioManager audio);
@@ -36,6 +40,7 @@ namespace Example
             mgr.AddComponent<InitPlatform>();
             mgr.AddComponent<TutorialManager>().SoftTutorials = new GameObject[0];
             mgr.AddComponent<IgnoreTouchpadMousePS4>();
+            Obj("AchievementManager").AddComponent<AchievementManager>();
             menu.gamepadMenuManager = pad;
             menu.MainCam = cam;
             tips.HardToolTips = new[] { "@SkillToolTip0", "@SkillToolTip0", "@SkillToolTip0", "@SkillToolTip0", "@SkillToolTip0" };
@@ -245,7 +250,6 @@ namespace Example
 
             // Stations: the counts the shop achievement asks for are the stock of each.
             Transform objects = Ui("Objects", list.transform).transform;
-            int[] objMax = { 3, 2, 2, 3, 2, 1, 2, 2, 3, 3 };
             int[] objPrice = { 50, 80, 100, 60, 150, 200, 120, 180, 90, 300 };
             int[] objLevel = { 1, 1, 2, 2, 3, 4, 5, 6, 7, 8 };
             string[] objTips = { "@ShopPlant", "@ShopMortar", "@ShopBrewingStand", "@ShopFlaskBox", "@ShopFurnace", "@ShopChest",
@@ -253,13 +257,13 @@ namespace Example
             for (int i = 0; i < 10; i++)
             {
                 string tip = objTips[i];
-                ShopItemInfo it = Item("Object" + i, objects, SAVE.SHOP_OBJECT_0 + i, objMax[i], objPrice[i], objMax[i] > 1 && i % 2 == 0 ? 1.5f : 0f,
+                ShopItemInfo it = Item("Object" + i, objects, SAVE.SHOP_OBJECT_0 + i, ShopObjectStock[i], objPrice[i], ShopObjectStock[i] > 1 && i % 2 == 0 ? 1.5f : 0f,
                     objLevel[i], () => tips.ShowToolTip(tip));
-                if (objMax[i] > 1)
+                if (ShopObjectStock[i] > 1)
                 {
                     // One picture per stock left, index 0 the sold-out one.
                     it.useMultipleUnlockGraphics = true;
-                    it.ImageSprites = Sprs("Object" + i + "_", objMax[i] + 1);
+                    it.ImageSprites = Sprs("Object" + i + "_", ShopObjectStock[i] + 1);
                 }
                 if (i == 9)
                 {
@@ -271,7 +275,6 @@ namespace Example
             }
 
             Transform decorations = Ui("Decorations", list.transform).transform;
-            int[] decoMax = { 1, 1, 2, 1, 1, 1, 2, 1, 2, 1 };
             int[] decoPrice = { 100, 120, 150, 150, 180, 200, 220, 250, 280, 300 };
             string[] decoTips = { "@DecorationTips", "@DecorationGoldAtEnd", "@DecorationFasterCustomers", "@DecorationFasterPlants",
                 "@DecorationFasterCandy", "@DecorationLongerStayCustomers", "@DecorationPotionBrewing", "@DecorationLowerEnemySpawnGhosts",
@@ -279,7 +282,7 @@ namespace Example
             for (int i = 0; i < 10; i++)
             {
                 string tip = decoTips[i];
-                Item("Decoration" + i, decorations, SAVE.SHOP_DECORATION_0 + i, decoMax[i], decoPrice[i], decoMax[i] > 1 ? 1.5f : 0f,
+                Item("Decoration" + i, decorations, SAVE.SHOP_DECORATION_0 + i, ShopDecorationStock[i], decoPrice[i], ShopDecorationStock[i] > 1 ? 1.5f : 0f,
                     2 + i * 2 / 3, () => tips.ShowToolTip(tip));
             }
 
@@ -339,7 +342,7 @@ namespace Example
             menu.AudioMusicSlider = Sld("MusicVolume", o, 1f, v => menu.SetVolume(1));
             menu.ResolutionDropdown = Drop("Resolution", o, new[] { "1280x720", "1600x900", "1920x1080" });
             menu.GameModeDropdown = Drop("GameMode", o, new[] { "Story (time)", "Story (customers)", "Versus", "Sandbox" }, settings.SetGameMode);
-            Drop("Language", o, new[] { "English", "German" }, menu.SetLanguage);
+            menu.LanguageDropdown = Drop("Language", o, new[] { "English", "German" }, menu.SetLanguage);
 
             // ---------- gift codes ----------
             Transform gp = giftPanel.transform;

@@ -10,6 +10,7 @@ using System.Text;
 using UnityEngine;
 using UnityEngine.InputSystem;
 using UnityEngine.UI;
+using UnityStandardAssets.ImageEffects;
 
 namespace Example
 {
@@ -33,6 +34,8 @@ namespace Example
                 if (line.Length == 0 || line.StartsWith("#")) continue;
                 if (line == "quit") break;
                 Console.Out.Write(Commands.Run(line));
+                foreach (string url in EngineHost.OpenedUrls) Console.Out.WriteLine("opened " + url);
+                EngineHost.OpenedUrls.Clear();
                 Console.Out.Flush();
                 if (EngineHost.QuitRequested)
                 {
@@ -97,7 +100,7 @@ namespace Example
                     case "collide": EngineHost.Collide(Find(w[1]), Find(w[2]), w.Length > 3 ? float.Parse(w[3], Inv) : 1f); EngineHost.Step(); return "";
                     case "gamepad":
                         if (w[1] == "add") InputSystem.AddDevice<Gamepad>();
-                        else InputSystem.RemoveDevice(Gamepad.all[Gamepad.all.Count - 1]);
+                        else InputSystem.RemoveDevice(Gamepad.all[int.Parse(w[2], Inv) - 1]);
                         EngineHost.Step();
                         return "";
                     case "stick": Gamepad.all[int.Parse(w[1], Inv) - 1].leftStick.SetValue(new Vector2(float.Parse(w[2], Inv), float.Parse(w[3], Inv))); return "";
@@ -169,7 +172,13 @@ namespace Example
                     case Dropdown x: sb.Append(" value=").Append(x.value).Append(" options=").Append(string.Join("|", x.options.Select(o => o.text))); break;
                     case InputField x: sb.Append(" input=\"").Append(x.text).Append('"'); break;
                     case Button x: if (!x.interactable) sb.Append(" disabled"); break;
-                    case Image x: if (x.sprite != null) sb.Append(" sprite=").Append(x.sprite.name); break;
+                    case Image x:
+                        if (x.sprite != null) sb.Append(" sprite=").Append(x.sprite.name);
+                        if (x.color != Color.white) sb.Append(" color=").Append(Hex(x.color));
+                        break;
+                    case Scrollbar x: if (x.value != 0f) sb.Append(" value=").Append(x.value.ToString("0.##", Inv)); break;
+                    case BloomOptimized x: if (x.intensity != 0.75f) sb.Append(" intensity=").Append(x.intensity.ToString("0.##", Inv)); break;
+                    case Animator x: if (x.Triggers.Count > 0) sb.Append(" trigger=").Append(x.Triggers[x.Triggers.Count - 1]); break;
                     case CanvasGroup x: sb.Append(" alpha=").Append(x.alpha.ToString("0.##", Inv)); break;
                     case AudioSource x: sb.Append(" volume=").Append(x.volume.ToString("0.##", Inv)).Append(x.isPlaying ? " playing=" + x.clip?.name : ""); break;
                     case SpriteRenderer x: sb.Append(" sprite=").Append(x.sprite != null ? x.sprite.name : "none").Append(" color=").Append(Hex(x.color)); break;
@@ -177,6 +186,9 @@ namespace Example
             }
             if (t.GetComponent<RectTransform>() == null && t.position != Vector3.zero)
                 sb.Append(" at=").Append(t.position.x.ToString("0.##", Inv)).Append(',').Append(t.position.z.ToString("0.##", Inv));
+            string scale = t.localScale.x.ToString("0.##", Inv), rotation = t.localRotation.eulerAngles.z.ToString("0", Inv);
+            if (t.GetComponent<RectTransform>() != null && scale != "1") sb.Append(" scale=").Append(scale);
+            if (t.GetComponent<RectTransform>() != null && rotation != "0" && rotation != "360") sb.Append(" rotation=").Append(rotation);
             sb.Append('\n');
             foreach (Transform child in t)
             {

@@ -18,6 +18,8 @@ namespace Example
         private static void Stage()
         {
             Camera cam = Common(out AudioManager audio);
+            // MenuManager applies the saved camera effects in every scene.
+            Build.Obj("MenuManager").AddComponent<MenuManager>().MainCam = cam;
 
             // Prefabs: inactive templates kept out of the scene.
             GameObject herb = Item("Herb", ItemInfo.ITEMTYPE.Herb, ItemInfo.ITEMSIZE.Default, CT.Red, 1);
@@ -82,86 +84,131 @@ namespace Example
             Build.Obj("LongCounter", game.CoopPlayerMap.transform, 0, 3.5f, "Solid");
             Build.Box(Build.Obj("Floor", null, 0, -6, "GroundDestroyer"));
 
-            // Workstations, ObjectItems as ObjectController indexes them.
+            // Workstations, ObjectItems as ObjectController indexes them: one builder a kind.
+            ObjectController Plant(string name, CT color, float x, float z)
+            {
+                ObjectController plant = Station(OT.Plant, name, x, z, true);
+                plant.ObjectColorType = color;
+                plant.ObjectItems = new[] { herb, Build.Particles("Particles", plant.transform).gameObject };
+                return plant;
+            }
+            ObjectController Mortar(string name, float x, float z)
+            {
+                ObjectController mortar = Station(OT.MortarAndPestle, name, x, z, true);
+                mortar.ObjectItems = new[] { dust, Build.Particles("Particles", mortar.transform).gameObject };
+                return mortar;
+            }
+            ObjectController Furnace(string name, float x, float z)
+            {
+                ObjectController furnace = Station(OT.Furnace, name, x, z, true);
+                furnace.ObjectItems = new[] { coal, Build.Particles("Particles", furnace.transform).gameObject,
+                    Build.Obj("Fire", furnace.transform, active: false), Build.Obj("Smoke", furnace.transform, active: false), Build.Obj("Idle", furnace.transform) };
+                return furnace;
+            }
+            ObjectController Inverter(string name, float x, float z)
+            {
+                ObjectController inverter = Station(OT.ColorInverter, name, x, z, true);
+                inverter.ObjectItems = new[] { potion, Build.Particles("Particles", inverter.transform).gameObject,
+                    Build.Obj("Swirl", inverter.transform, active: false), Build.Obj("Glow", inverter.transform, active: false),
+                    Build.Obj("Idle", inverter.transform), dust, hugePotion, Build.Particles("DarkParticles", inverter.transform).gameObject };
+                return inverter;
+            }
+            ObjectController CandyMaker(string name, float x, float z)
+            {
+                ObjectController candy = Station(OT.CandyMaker, name, x, z, true);
+                candy.ObjectItems = new[] { null, Build.Particles("Particles", candy.transform).gameObject, candyRed, candyYellow, candyBlue };
+                return candy;
+            }
+            ObjectController FlaskBox(string name, GameObject flaskPrefab, float x, float z)
+            {
+                ObjectController box = Station(OT.FlaskBox, name, x, z);
+                box.ObjectItems = new[] { flaskPrefab };
+                return box;
+            }
+            ObjectController Chest(string name, int slot, float x, float z)
+            {
+                ObjectController chest = Station(OT.Chest, name, x, z);
+                chest.ObjectItems = new GameObject[1];
+                chest.ObjectInts[0] = slot;
+                chest.ObjectSprites = new[] { Build.Spr("ChestEmpty"), Build.Spr("ChestFull") };
+                ChestController store = chest.gameObject.AddComponent<ChestController>();
+                store.ItemPrefabs = storable;
+                store.chestIndex = slot - 1;
+                return chest;
+            }
+
+            // The brewing stand: water tank, dust tank and flask holder point at each other (4, 5, 6).
+            // The holder hides while a flask waits on it; its stand-in (9), a flask box of four items,
+            // gives the flask back (item 0, set by the holder) or brings the holder back (item 3) to brew.
+            ObjectController[] BrewingStand(string suffix, float x, float z)
+            {
+                ObjectController water = Station(OT.BrewingStandWaterTank, "WaterTank" + suffix, x, z);
+                ObjectController dustTank = Station(OT.BrewingStandDustTank, "DustTank" + suffix, x + 1, z);
+                ObjectController holder = Station(OT.BrewingStandFlaskHolder, "FlaskHolder" + suffix, x + 2, z, true);
+                ObjectController standIn = Station(OT.FlaskBox, "FlaskStandIn" + suffix, x + 2, z);
+                standIn.gameObject.SetActive(false);
+                water.ObjectItems = new GameObject[7];
+                water.ObjectItems[1] = Build.Particles("Particles", water.transform).gameObject;
+                water.ObjectItems[2] = Build.Obj("Water", water.transform, active: false);
+                water.ObjectItems[3] = Build.Obj("WaterSurface", water.transform, active: false);
+                dustTank.ObjectItems = new GameObject[7];
+                GameObject dustVisual = Build.Obj("Dust", dustTank.transform, active: false);
+                Build.Rend(dustVisual, "DustInTank");
+                dustTank.ObjectItems[1] = dustVisual;
+                holder.ObjectItems = new GameObject[10];
+                holder.ObjectItems[0] = potion;
+                holder.ObjectItems[1] = Build.Obj("SmallFlask", holder.transform, active: false);
+                holder.ObjectItems[7] = Build.Obj("HugeFlask", holder.transform, active: false);
+                holder.ObjectItems[8] = hugePotion;
+                holder.ObjectItems[9] = standIn.gameObject;
+                foreach (ObjectController part in new[] { water, dustTank, holder })
+                {
+                    part.ObjectItems[4] = water.gameObject;
+                    part.ObjectItems[5] = dustTank.gameObject;
+                    part.ObjectItems[6] = holder.gameObject;
+                }
+                standIn.ObjectItems = new[] { null, flask, hugeFlask, holder.gameObject };
+                return new[] { water, dustTank, holder };
+            }
+
+            // What a new game has.
             Station(OT.Well, "Well", -4, 0);
             CT[] plantColors = { CT.Red, CT.Yellow, CT.Blue };
             for (int i = 0; i < 3; i++)
             {
-                ObjectController plant = Station(OT.Plant, "Plant" + plantColors[i], i - 4, 2, true);
-                plant.ObjectColorType = plantColors[i];
-                plant.ObjectItems = new[] { herb, Build.Particles("Particles", plant.transform).gameObject };
+                Plant("Plant" + plantColors[i], plantColors[i], i - 4, 2);
             }
-            ObjectController mortar = Station(OT.MortarAndPestle, "Mortar", 1, 2, true);
-            mortar.ObjectItems = new[] { dust, Build.Particles("Particles", mortar.transform).gameObject };
-            Tutorial(mortar.gameObject, 2);
-            ObjectController furnace = Station(OT.Furnace, "Furnace", 2, 2, true);
-            furnace.ObjectItems = new[] { coal, Build.Particles("Particles", furnace.transform).gameObject,
-                Build.Obj("Fire", furnace.transform, active: false), Build.Obj("Smoke", furnace.transform, active: false), Build.Obj("Idle", furnace.transform) };
-            Unlock(furnace, SC.SHOP_OBJECT_3);
-            ObjectController inverter = Station(OT.ColorInverter, "ColorInverter", 3, 2, true);
-            inverter.ObjectItems = new[] { potion, Build.Particles("Particles", inverter.transform).gameObject,
-                Build.Obj("Swirl", inverter.transform, active: false), Build.Obj("Glow", inverter.transform, active: false),
-                Build.Obj("Idle", inverter.transform), dust, hugePotion, Build.Particles("DarkParticles", inverter.transform).gameObject };
-            Unlock(inverter, SC.SHOP_OBJECT_6);
-            ObjectController candy = Station(OT.CandyMaker, "CandyMaker", 4, 2, true);
-            candy.ObjectItems = new[] { null, Build.Particles("Particles", candy.transform).gameObject, candyRed, candyYellow, candyBlue };
-            Unlock(candy, SC.SHOP_OBJECT_5);
-
-            // The brewing stand: water tank, dust tank and flask holder point at each other (4, 5, 6);
-            // the stand-in shows the flask waiting and brings the holder back (its item 3) to brew.
-            ObjectController water = Station(OT.BrewingStandWaterTank, "WaterTank", 1, -1);
-            ObjectController dustTank = Station(OT.BrewingStandDustTank, "DustTank", 2, -1);
-            ObjectController holder = Station(OT.BrewingStandFlaskHolder, "FlaskHolder", 3, -1, true);
-            ObjectController standIn = Station(OT.Unknown, "FlaskStandIn", 3, -1);
-            standIn.gameObject.SetActive(false);
-            GameObject smallVisual = Build.Obj("SmallFlask", holder.transform, active: false);
-            GameObject hugeVisual = Build.Obj("HugeFlask", holder.transform, active: false);
-            water.ObjectItems = new GameObject[7];
-            water.ObjectItems[1] = Build.Particles("Particles", water.transform).gameObject;
-            water.ObjectItems[2] = Build.Obj("Water", water.transform, active: false);
-            water.ObjectItems[3] = Build.Obj("WaterSurface", water.transform, active: false);
-            dustTank.ObjectItems = new GameObject[7];
-            GameObject dustVisual = Build.Obj("Dust", dustTank.transform, active: false);
-            Build.Rend(dustVisual, "DustInTank");
-            dustTank.ObjectItems[1] = dustVisual;
-            holder.ObjectItems = new GameObject[10];
-            holder.ObjectItems[0] = potion;
-            holder.ObjectItems[1] = smallVisual;
-            holder.ObjectItems[7] = hugeVisual;
-            holder.ObjectItems[8] = hugePotion;
-            holder.ObjectItems[9] = standIn.gameObject;
-            foreach (ObjectController part in new[] { water, dustTank, holder })
-            {
-                part.ObjectItems[4] = water.gameObject;
-                part.ObjectItems[5] = dustTank.gameObject;
-                part.ObjectItems[6] = holder.gameObject;
-            }
-            standIn.ObjectItems = new[] { null, Build.Obj("SmallFlask", standIn.transform), Build.Obj("HugeFlask", standIn.transform), holder.gameObject };
-            Tutorial(holder.gameObject, 3);
-
-            Station(OT.FlaskBox, "FlaskBox", 4, -1).ObjectItems = new[] { flask };
-            ObjectController hugeBox = Station(OT.FlaskBox, "HugeFlaskBox", 5, -1);
-            hugeBox.ObjectItems = new[] { hugeFlask };
-            UnlockableObject hugeUnlock = hugeBox.gameObject.AddComponent<UnlockableObject>();
-            hugeUnlock.UnlockCondition = SC.SHOP_OBJECT_2;
-            hugeUnlock.LockedGraphic = Build.Spr("Locked");
-            hugeUnlock.DestroyWhenUnlock = new GameObject[0];
+            Tutorial(Mortar("Mortar", 1, 2).gameObject, 2);
+            Tutorial(BrewingStand("", 1, -1)[2].gameObject, 3);
+            FlaskBox("FlaskBox", flask, 4, -1);
             Station(OT.Trash, "Trash", -4, -2);
+            Chest("Chest", 1, -4, -3);
 
-            ObjectController chest = Station(OT.Chest, "Chest", -4, -3);
-            chest.ObjectItems = new GameObject[1];
-            chest.ObjectInts[0] = 1;
-            chest.ObjectSprites = new[] { Build.Spr("ChestEmpty"), Build.Spr("ChestFull") };
-            chest.gameObject.AddComponent<ChestController>().ItemPrefabs = storable;
+            // Each shop card unlocks one more of what its tooltip names per unit of its stock, on a row
+            // of its own. The watering can card fills the bucket fuller instead (WateringCanController).
+            string Nth(int n) => n == 1 ? "" : n.ToString();
+            for (int n = 1; n <= ShopObjectStock[0]; n++) Lock(SC.SHOP_OBJECT_0, n, Plant("Plant" + plantColors[n - 1] + "2", plantColors[n - 1], n * 4 - 8, -4));
+            for (int n = 1; n <= ShopObjectStock[1]; n++) Lock(SC.SHOP_OBJECT_1, n, Mortar("Mortar" + (n + 1), n * 4 - 8, -5));
+            for (int n = 1; n <= ShopObjectStock[2]; n++) Lock(SC.SHOP_OBJECT_2, n, BrewingStand((n + 1).ToString(), n * 4 - 8, -6));
+            for (int n = 1; n <= ShopObjectStock[3]; n++) Lock(SC.SHOP_OBJECT_3, n, FlaskBox("HugeFlaskBox" + Nth(n), hugeFlask, n * 4 - 8, -7));
+            for (int n = 1; n <= ShopObjectStock[4]; n++) Lock(SC.SHOP_OBJECT_4, n, Furnace("Furnace" + Nth(n), n * 4 - 8, -8));
+            for (int n = 1; n <= ShopObjectStock[5]; n++) Lock(SC.SHOP_OBJECT_5, n, Chest("Chest" + (n + 1), n + 1, n * 4 - 8, -9));
+            for (int n = 1; n <= ShopObjectStock[6]; n++) Lock(SC.SHOP_OBJECT_6, n, CandyMaker("CandyMaker" + Nth(n), n * 4 - 8, -10));
+            for (int n = 1; n <= ShopObjectStock[7]; n++) Lock(SC.SHOP_OBJECT_7, n, Inverter("ColorInverter" + Nth(n), n * 4 - 8, -11));
+            for (int n = 1; n <= ShopObjectStock[9]; n++) Lock(SC.SHOP_OBJECT_9, n, Station(OT.Well, "Well" + (n + 1), n * 4 - 8, -12));
 
-            // Decorations bought in the shop, and one that only stands in December.
+            // Decorations: one per unit bought in the shop, the gift code's, and one that only stands in December.
             OT[] decorations = { OT.Decoration_Tips, OT.Decoration_GoldAtEnd, OT.Decoration_FasterCustomers, OT.Decoration_FasterPlants,
                 OT.Decoration_FasterCandy, OT.Decoration_LongerStayCustomers, OT.Decoration_PotionBrewing,
                 OT.Decoration_LowerEnemySpawnGhosts, OT.Decoration_LowerEnemySpawnSlimes, OT.Decoration_LowerEnemySpawnThieves };
             for (int i = 0; i < decorations.Length; i++)
             {
-                Unlock(Station(decorations[i], decorations[i].ToString().Substring(11), i - 5, 6), SC.SHOP_DECORATION_0 + i);
+                for (int n = 1; n <= ShopDecorationStock[i]; n++)
+                {
+                    Unlock(Station(decorations[i], decorations[i].ToString().Substring(11) + Nth(n), i - 5, 5 + n), SC.SHOP_DECORATION_0 + i, n);
+                }
             }
+            Unlock(Station(OT.Unknown, "GiftDecoration", 5, 6), SC.GIFTCODE_2, 1);
             GameObject tree = Station(OT.Unknown, "WinterTree", 6, 6).gameObject;
             UnlockableObject treeUnlock = tree.AddComponent<UnlockableObject>();
             treeUnlock.UnlockCondition = SC.PLAYER_SHOP_LEVEL;
@@ -343,11 +390,27 @@ namespace Example
             return oc;
         }
 
-        private static void Unlock(ObjectController oc, SC condition)
+        private static void Unlock(ObjectController oc, SC condition, int value)
         {
             oc.Unlockable = true;
             oc.UnlockCondition = condition;
-            oc.UnlockConditionValue = 1;
+            oc.UnlockConditionValue = value;
+        }
+
+        /// <summary>
+        /// Parts of a station that the shop card unlocks from that unit of stock on; locked, each
+        /// shows the locked sprite and does nothing.
+        /// </summary>
+        private static void Lock(SC card, int unit, params ObjectController[] parts)
+        {
+            foreach (ObjectController part in parts)
+            {
+                UnlockableObject unlock = part.gameObject.AddComponent<UnlockableObject>();
+                unlock.UnlockCondition = card;
+                unlock.UnlockConditionValue = unit;
+                unlock.LockedGraphic = Build.Spr("Locked");
+                unlock.DestroyWhenUnlock = new GameObject[0];
+            }
         }
 
         /// <summary>

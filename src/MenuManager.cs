@@ -43,6 +43,7 @@ public class MenuManager : MonoBehaviour
     public Slider AudioSoundEffectsSlider;
     public Slider AudioMusicSlider;
     public Dropdown ResolutionDropdown;
+    public Dropdown LanguageDropdown;
     public Dropdown GameModeDropdown;
 
     [Header("Camera")]
@@ -549,6 +550,7 @@ public class MenuManager : MonoBehaviour
         VignetteToggleButton.isOn = SaveFileManager.GetBoolAtIndex(SaveFileConstants.SAVECONSTS.SETTINGS_GRAPHICS_VIGNETTE);
         FullscreenToggleButton.isOn = SaveFileManager.GetBoolAtIndex(SaveFileConstants.SAVECONSTS.SETTINGS_FULLSCREEN);
         ResolutionDropdown.value = SaveFileManager.GetIntAtIndex(SaveFileConstants.SAVECONSTS.SETTINGS_RESOLUTION);
+        LanguageDropdown.value = SaveFileManager.GetIntAtIndex(SaveFileConstants.SAVECONSTS.SETTINGS_LANGUAGE);
         GameModeDropdown.value = SaveFileManager.GetIntAtIndex(SaveFileConstants.SAVECONSTS.PRESET_MODE);
 
         AudioSoundEffectsSlider.value = SaveFileManager.GetFloatAtIndex(SaveFileConstants.SAVECONSTS.SETTINGS_VOLUME_SOUND);

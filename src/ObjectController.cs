@@ -236,7 +236,7 @@ public class ObjectController : MonoBehaviour
                 break;
 
             case OBJECTTYPE.Decoration_PotionBrewing:
-                FindObjectOfType<CustomerManager>().WaitTimeFactor -= 0.3f;
+                gameplayman.FasterPotionBrewingBonus++;
                 break;
 
             case OBJECTTYPE.Decoration_LowerEnemySpawnGhosts:

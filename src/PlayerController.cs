@@ -221,9 +221,15 @@ public class PlayerController : MonoBehaviour
             case ObjectController.OBJECTTYPE.Trash:
                 return item != null;
 
-            // A full chest hands out its item, an empty one stores the held item.
+            // A full chest hands out its item; an empty one stores the held item when it is one of
+            // the chest's prefabs, the first three digits of its code.
             case ObjectController.OBJECTTYPE.Chest:
-                return station.ObjectBools[0] == (item == null);
+                if (station.ObjectBools[0])
+                {
+                    return item == null;
+                }
+                ChestController chest = station.GetComponent<ChestController>();
+                return item != null && int.Parse(chest.GetStringFromStorageItem(HoldingItem).Substring(0, 3)) < chest.ItemPrefabs.Length;
 
             // These work on a herb (the colour inverter on a potion too) that lands in their trigger.
             case ObjectController.OBJECTTYPE.MortarAndPestle:

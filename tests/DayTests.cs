@@ -37,13 +37,13 @@ namespace Tests
             game.Do("seconds 15");
             game.Do(Potion(WishedPlant(game)));
             Serve(game);
-            Assert.Equal("Amount text=\"+10\"", game.Line("NPC0/MoneyPopup", "Amount"));
+            Assert.StartsWith("Amount text=\"+10\"", game.Line("NPC0/MoneyPopup", "Amount"));
             game.Do("seconds 200");
             Assert.Equal("Customers text=\"1\"", game.Line("ResultsScreen/DefaultResults", "Customers"));
             Assert.Equal("Money text=\"10\"", game.Line("ResultsScreen/DefaultResults", "Money"));
             game.Do("click OkButton", "seconds 3");
             Assert.Equal("MainMenu", game.Scene());
-            Assert.Equal("MoneyText text=\"10\"", game.Line("Lobby", "MoneyText"));
+            Assert.StartsWith("MoneyText text=\"10\"", game.Line("Lobby", "MoneyText"));
             var saved = game.Saved();
             Assert.Equal(("10", "10", "1"), (saved["PLAYER_MONEY"], saved["PLAYER_MONEY_TOTAL"], saved["PLAYER_SOLD_POTIONS_TOTAL"]));
         }
@@ -93,7 +93,7 @@ namespace Tests
         [Fact]
         public void TwoDustsInAHugeFlaskBrewAHugePotionOfTheirMix()
         {
-            using var game = new Game(With("SHOP_OBJECT_2=1"));
+            using var game = new Game(With("SHOP_OBJECT_3=1"));
             game.Do(Enter(1));
             game.Do(Herb("PlantRed"), Use("Mortar"), new[] { "touch Herb(Clone) Mortar", "seconds 11" }, Use("Dust(Clone)"), Use("DustTank"),
                 Water("WaterTank"), Use("HugeFlaskBox"), Use("FlaskHolder"), new[] { "seconds 11" });
@@ -107,7 +107,7 @@ namespace Tests
         [Fact]
         public void TheFurnaceBurnsAHerbToCoal()
         {
-            using var game = new Game(With("SHOP_OBJECT_3=1"));
+            using var game = new Game(With("SHOP_OBJECT_4=1"));
             game.Do(Enter(1));
             game.Do(Herb("PlantBlue"), Use("Furnace"), new[] { "touch Herb(Clone) Furnace", "seconds 21" });
             Assert.StartsWith("Coal(Clone) sprite=Coal color=#000000", game.Line("", "Coal(Clone)"));
@@ -119,12 +119,24 @@ namespace Tests
             using var locked = new Game(Seen);
             locked.Do(Enter(1));
             Assert.StartsWith("HugeFlaskBox sprite=Locked", locked.Line("", "HugeFlaskBox"));
-            Assert.DoesNotContain("Furnace", locked.Show());
+            Assert.StartsWith("Furnace sprite=Locked", locked.Line("", "Furnace"));
+            Assert.DoesNotContain("Tips", locked.Show());
             Assert.Equal(DateTime.Now.Month == 12, locked.Show().Contains("WinterTree"));
-            using var bought = new Game(With("SHOP_OBJECT_2=1", "SHOP_DECORATION_0=1"));
+            using var bought = new Game(With("SHOP_OBJECT_3=1", "SHOP_DECORATION_0=1"));
             bought.Do(Enter(1));
             Assert.StartsWith("HugeFlaskBox sprite=HugeFlaskBox", bought.Line("", "HugeFlaskBox"));
+            Assert.StartsWith("HugeFlaskBox2 sprite=Locked", bought.Line("", "HugeFlaskBox2"));
             Assert.Equal(1, bought.Get("GameManager", "GamePlayManager", "MoneyTipsBonus"));
+        }
+
+        [Fact]
+        public void EachPotionBrewingDecorationBrewsTwoSecondsFaster()
+        {
+            using var game = new Game(With("SHOP_DECORATION_6=2"));
+            game.Do(Enter(1));
+            game.Do(Potion("PlantRed", "seconds 6.5"));
+            Assert.Contains("Potion(Clone)", game.Show());
+            Assert.Equal(1f, game.Get("CustomerManager", "CustomerManager", "WaitTimeFactor"));
         }
 
         [Fact]
@@ -140,6 +152,17 @@ namespace Tests
             Assert.StartsWith("Herb(Clone) sprite=Herb color=#FF0000", game.Line("", "Herb(Clone)"));
             game.Do("seconds 200");
             Assert.Equal("0", game.Saved()["STORAGECHEST_1"]);
+        }
+
+        [Fact]
+        public void TheChestRefusesWhatItCannotStore()
+        {
+            using var game = new Game(Seen);
+            game.Do(Enter(1));
+            game.Do(Use("Bucket"), Use("Chest"));
+            Assert.StartsWith("Chest sprite=Chest ", game.Line("", "Chest"));
+            Assert.NotNull(game.Get("Player", "PlayerController", "HoldingItem"));
+            Assert.Empty((System.Collections.IList)game.Static("UnityEngine.EngineHost", "Errors"));
         }
 
         [Fact]

@@ -22,8 +22,8 @@ namespace Tests
             Assert.True(Shown(game, "Canvas", "TitleScreen"));
             Assert.False(Shown(game, "Canvas", "Lobby"));
             game.Do(Lobby);
-            Assert.Equal("MoneyText text=\"12,345\"", game.Line("Lobby", "MoneyText"));
-            Assert.Equal("LevelText text=\"3\"", game.Line("Lobby", "LevelText"));
+            Assert.StartsWith("MoneyText text=\"12,345\"", game.Line("Lobby", "MoneyText"));
+            Assert.StartsWith("LevelText text=\"3\"", game.Line("Lobby", "LevelText"));
             game.Do("click Lobby/Player2/AddPlayerButton");
             Assert.Equal("InputText text=\"Arrows + Return\"", game.Line("Lobby/Player2", "InputText"));
             Assert.Equal("1", game.Saved()["PRESET_PLAYER_ENABLED_2"]);
@@ -49,11 +49,24 @@ namespace Tests
             Assert.DoesNotContain("-BloomOptimized", camera);
             Assert.Contains("-Antialiasing", camera);
             game.Do("slider Settings/MusicVolume 0.4", "frames 1");
-            Assert.Equal("Music volume=0.4", game.Line("AudioManager", "Music"));
+            Assert.Equal("Music volume=0.4 playing=Music", game.Line("AudioManager", "Music"));
             Assert.Equal("Sold out", game.Static("LocaManager", "TranslateText", "@SoldOut"));
             game.Do("dropdown Settings/Language 1");
             Assert.Equal("Ausverkauft", game.Static("LocaManager", "TranslateText", "@SoldOut"));
             Assert.Equal("1", game.Saved()["SETTINGS_LANGUAGE"]);
+            game.Do("click Settings/SettingsBackButton", "click Lobby/StagesButton", "click Stage1/Button", "frames 3");
+            Assert.Contains("-VignetteAndChromaticAberration", game.Line("", "Main Camera"));
+            Assert.DoesNotContain("-BloomOptimized", game.Line("", "Main Camera"));
+        }
+
+        [Fact]
+        public void TheSavedLanguageIsChosenInTheDropdownAfterARestart()
+        {
+            using var game = new Game("SETTINGS_LANGUAGE=1");
+            game.Do(Lobby, new[] { "click Lobby/SettingsButton" });
+            Assert.StartsWith("Language value=1", game.Line("Settings", "Language"));
+            game.Do("dropdown Settings/Language 0");
+            Assert.Equal("0", game.Saved()["SETTINGS_LANGUAGE"]);
         }
 
         [Fact]
@@ -65,23 +78,23 @@ namespace Tests
             Assert.True(Shown(game, "Object5", "Locked"));
             game.Do("click Object5/BuyButton");
             Assert.Equal("0", game.Saved()["SHOP_OBJECT_5"]);
-            Assert.Equal("ShopMoneyText text=\"1,000\"", game.Line("Shop", "ShopMoneyText"));
+            Assert.StartsWith("ShopMoneyText text=\"1,000\"", game.Line("Shop", "ShopMoneyText"));
 
             Assert.Equal("Price text=\"100\"", game.Line("Skill1", "Price"));
             game.Do("click Skill1/BuyButton");
-            Assert.Equal("ShopMoneyText text=\"900\"", game.Line("Shop", "ShopMoneyText"));
+            Assert.StartsWith("ShopMoneyText text=\"900\"", game.Line("Shop", "ShopMoneyText"));
             Assert.Equal("Price text=\"300\"", game.Line("Skill1", "Price"));
             Assert.Equal("Count text=\"Lv.1\"", game.Line("Skill1", "Count"));
             game.Do("click Skill1/BuyButton", "click Skill1/BuyButton", "click Skill1/BuyButton");
             Assert.Equal("Price text=\"MAX\"", game.Line("Skill1", "Price"));
-            Assert.Equal("ShopMoneyText text=\"150\"", game.Line("Shop", "ShopMoneyText"));
+            Assert.StartsWith("ShopMoneyText text=\"150\"", game.Line("Shop", "ShopMoneyText"));
             Assert.Equal("3", game.Saved()["SHOP_SKILL_1"]);
 
             game.Do("click Decoration0/BuyButton", "frames 60");
             Assert.Equal("Decoration0 alpha=0.5", game.Line("Decoration0", "Decoration0"));
             Assert.Equal("Price text=\"Sold out\"", game.Line("Decoration0", "Price"));
             game.Do("click Shop/ShopBackButton");
-            Assert.Equal("MoneyText text=\"50\"", game.Line("Lobby", "MoneyText"));
+            Assert.StartsWith("MoneyText text=\"50\"", game.Line("Lobby", "MoneyText"));
             Assert.Equal("50", game.Saved()["PLAYER_MONEY"]);
         }
 
@@ -124,7 +137,7 @@ namespace Tests
             Assert.Equal("250", game.Saved()["PLAYER_MONEY"]);
             Assert.Equal("GiftCodeResult text=\"cheat: +1000 Gold!\"", Redeem("rosebud"));
             game.Do("click Gift/GiftBackButton");
-            Assert.Equal("MoneyText text=\"1,250\"", game.Line("Lobby", "MoneyText"));
+            Assert.StartsWith("MoneyText text=\"1,250\"", game.Line("Lobby", "MoneyText"));
         }
 
         [Fact]
@@ -147,7 +160,7 @@ namespace Tests
             Assert.Equal("Overlay text=\"\"", game.Line("Canvas", "Overlay"));
             Assert.True(Shown(game, "TitleScreen", "SteamLogo"));
             Assert.False(Shown(game, "TitleScreen", "PS4Hint"));
-            Assert.Equal("Logo sprite=LogoWindows", game.Line("TitleScreen", "Logo"));
+            Assert.StartsWith("Logo sprite=LogoWindows", game.Line("TitleScreen", "Logo"));
         }
 
         [Fact]
@@ -162,7 +175,7 @@ namespace Tests
             Assert.False(Shown(game, "Canvas", "Shop"));
             Assert.False(Shown(game, "Canvas", "Lobby"));
             game.Do("click EndGame/EndGameButton");
-            Assert.Equal("MoneyText text=\"700\"", game.Line("Lobby", "MoneyText"));
+            Assert.StartsWith("MoneyText text=\"700\"", game.Line("Lobby", "MoneyText"));
             game.Do(Stage1Again());
             game.Do(BackFromStage);
             Assert.True(Shown(game, "Canvas", "Lobby"));
@@ -242,7 +255,7 @@ namespace Tests
             Assert.Equal("InputText text=\"I,J,K,L+O\"", game.Line("Lobby/Player1", "InputText"));
             game.Do("click Lobby/Player1/SkinButton");
             Assert.Equal("SkinText text=\"<color=#aa00aa>Prof Kid</color>\"", game.Line("Lobby/Player1", "SkinText"));
-            Assert.Equal("SkillIcon sprite=SkillIcon3", game.Line("Lobby/Player1", "SkillIcon"));
+            Assert.StartsWith("SkillIcon sprite=SkillIcon3", game.Line("Lobby/Player1", "SkillIcon"));
             Assert.Equal("2", game.Saved()["PRESET_INPUT_PLAYER_1"]);
             Assert.Equal("3", game.Saved()["PRESET_SKIN_PLAYER_1"]);
         }

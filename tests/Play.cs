@@ -59,12 +59,12 @@ namespace Tests
         }
 
         /// <summary>
-        /// A small potion of the plant's colour, left on the flask holder.
+        /// A small potion of the plant's colour, left on the flask holder after the brew's wait.
         /// </summary>
-        public static string[] Potion(string plant)
+        public static string[] Potion(string plant, string wait = "seconds 11")
         {
             return Join(Herb(plant), Use("Mortar"), new[] { "touch Herb(Clone) Mortar", "seconds 11" }, Use("Dust(Clone)"), Use("DustTank"),
-                Water("WaterTank"), Use("FlaskBox"), Use("FlaskHolder"), new[] { "seconds 11" });
+                Water("WaterTank"), Use("FlaskBox"), Use("FlaskHolder"), new[] { wait });
         }
 
         public static string[] Join(params string[][] parts)

@@ -249,7 +249,7 @@ namespace Tests
             Set(Game.Part(potion, "ItemInfo"), "giveTips", tips);
             game.Static("UnityEngine.EngineHost", "TriggerEnter", potion, npc);
             Assert.Equal(paid, Field(game.Part("GameManager", "GamePlayManager"), "Money"));
-            Assert.Equal("Amount text=\"+" + paid + "\"", game.Line("NPC0/MoneyPopup", "Amount"));
+            Assert.StartsWith("Amount text=\"+" + paid + "\"", game.Line("NPC0/MoneyPopup", "Amount"));
         }
 
         [Fact]

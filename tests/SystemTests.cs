@@ -61,7 +61,7 @@ namespace Tests
             Assert.Equal("", game.Do(NextDay));
             Assert.Contains("ResultsScreen", game.Show("Canvas"));
             Assert.Equal(1, SetCount(game, "ACHIEVEMENT_0"));
-            game.Static("AchievementManager", "ResetAchievements");
+            game.Do("click OkButton", "seconds 3", "call AchievementManager ResetAchievements");
             Assert.False(Achieved(game, "ACHIEVEMENT_0"));
 
             using var demo = new Game(Seen);
@@ -79,7 +79,7 @@ namespace Tests
             using var game = new Game(With("PRESET_INPUT_PLAYER_1=4"));
             game.Do("gamepad add", "gamepad add");
             Assert.Equal(2, Pads(game));
-            game.Do("gamepad remove");
+            game.Do("gamepad remove 2");
             Assert.Equal(1, Pads(game));
 
             game.Do("click TitleScreen/StartButton", "click Lobby/ShopButton");
@@ -116,11 +116,11 @@ namespace Tests
         {
             using var game = new Game(Seen);
             Assert.Equal("PressStart text=\"Press Start\"", game.Line("TitleScreen", "PressStart"));
-            Assert.Equal("TitlePotion sprite=TitlePotion0", game.Line("TitleScreen", "TitlePotion"));
+            Assert.Equal("TitlePotion sprite=TitlePotion0 color=#FF0000", game.Line("TitleScreen", "TitlePotion"));
             Assert.Equal(1f, Rect(game, "TitleScreen/Logo", "localScale", "x"), 2);
             game.Do("seconds 1");
             Assert.Equal("PressStart text=\"- Press Start -\"", game.Line("TitleScreen", "PressStart"));
-            Assert.Equal("TitlePotion sprite=TitlePotion2", game.Line("TitleScreen", "TitlePotion"));
+            Assert.Equal("TitlePotion sprite=TitlePotion2 color=#0000FF", game.Line("TitleScreen", "TitlePotion"));
             game.Do("seconds 1");
             Assert.Equal(1.05f, Rect(game, "TitleScreen/Logo", "localScale", "x"), 2);
             game.Do("seconds 1.5");
@@ -176,7 +176,7 @@ namespace Tests
             game.Do(Enter(1));
             game.Do("stick 1 1 0", "seconds 1", "stick 1 0 0");
             Assert.Equal((-1f, -2f), At(game, "Player"));
-            game.Do("stick 2 1 0", "seconds 1", "gamepad remove", "seconds 1");
+            game.Do("stick 2 1 0", "seconds 1", "gamepad remove 2", "seconds 1");
             Assert.Equal((2f, -2f), At(game, "Player"));
             Assert.Empty((IList)game.Static("UnityEngine.EngineHost", "Errors"));
         }
@@ -232,10 +232,10 @@ namespace Tests
         {
             using var game = new Game(Seen);
             game.Do("seconds 0.6");
-            Assert.Equal("TitlePotion sprite=TitlePotion1", game.Line("TitleScreen", "TitlePotion"));
+            Assert.Equal("TitlePotion sprite=TitlePotion1 color=#FFEB04", game.Line("TitleScreen", "TitlePotion"));
             game.Do("click TitleScreen/StartButton", "click Lobby/BackButton");
             Assert.Equal("PressStart text=\"Press Start\"", game.Line("TitleScreen", "PressStart"));
-            Assert.Equal("TitlePotion sprite=TitlePotion0", game.Line("TitleScreen", "TitlePotion"));
+            Assert.Equal("TitlePotion sprite=TitlePotion0 color=#FF0000", game.Line("TitleScreen", "TitlePotion"));
         }
     }
 }

@@ -126,6 +126,15 @@ namespace UnityEngine
         public List<string> Calls = new List<string>();
         bool playing;
         double startedAt;
+        bool awoken;
+
+        /// <summary>The first time the source is live in an active object it plays, when playOnAwake and a clip ask for it.</summary>
+        internal void Awake()
+        {
+            if (awoken || Engine.suspend > 0 || !enabled || !gameObject.activeInHierarchy) return;
+            awoken = true;
+            if (playOnAwake && clip != null) Play();
+        }
 
         /// <summary>From Play until Stop, or until a non-looping clip's length has passed (simulated unscaled time).</summary>
         public bool isPlaying => playing && (loop || clip == null || clip.length <= 0f || Engine.realtime - startedAt < clip.length);

@@ -118,7 +118,7 @@ namespace UnityEngine
             foreach (GameObject g in list.ToArray())
             {
                 if (g.destroyed) continue;
-                foreach (Component c in g.components.ToArray()) if (c is MonoBehaviour b) Refresh(b);
+                foreach (Component c in g.components.ToArray()) if (c is MonoBehaviour b) Refresh(b); else if (c is AudioSource a) a.Awake();
             }
         }
 
