@@ -184,11 +184,17 @@ namespace Example
                     case SpriteRenderer x: sb.Append(" sprite=").Append(x.sprite != null ? x.sprite.name : "none").Append(" color=").Append(Hex(x.color)); break;
                 }
             }
-            if (t.GetComponent<RectTransform>() == null && t.position != Vector3.zero)
-                sb.Append(" at=").Append(t.position.x.ToString("0.##", Inv)).Append(',').Append(t.position.z.ToString("0.##", Inv));
-            string scale = t.localScale.x.ToString("0.##", Inv), rotation = t.localRotation.eulerAngles.z.ToString("0", Inv);
-            if (t.GetComponent<RectTransform>() != null && scale != "1") sb.Append(" scale=").Append(scale);
-            if (t.GetComponent<RectTransform>() != null && rotation != "0" && rotation != "360") sb.Append(" rotation=").Append(rotation);
+            if (t.GetComponent<RectTransform>() == null)
+            {
+                if (t.position != Vector3.zero)
+                    sb.Append(" at=").Append(t.position.x.ToString("0.##", Inv)).Append(',').Append(t.position.z.ToString("0.##", Inv));
+            }
+            else
+            {
+                string scale = t.localScale.x.ToString("0.##", Inv), rotation = t.localRotation.eulerAngles.z.ToString("0", Inv);
+                if (scale != "1") sb.Append(" scale=").Append(scale);
+                if (rotation != "0" && rotation != "360") sb.Append(" rotation=").Append(rotation);
+            }
             sb.Append('\n');
             foreach (Transform child in t)
             {
