@@ -268,7 +268,7 @@ public class CustomerController : MonoBehaviour
                 }
                 else
                 {
-                    Character.transform.position = Vector3.MoveTowards(Character.transform.position, DestinationPoints[TargetDestinationIndex].position, Time.deltaTime * 1);
+                    Character.transform.position = Vector3.MoveTowards(Character.transform.position, DestinationPoints[TargetDestinationIndex].position, Time.deltaTime * MovementSpeed);
                 }
 
 
@@ -350,7 +350,7 @@ public class CustomerController : MonoBehaviour
                 }
                 else
                 {
-                    Character.transform.position = Vector3.MoveTowards(Character.transform.position, StartPoint, Time.deltaTime * 1);
+                    Character.transform.position = Vector3.MoveTowards(Character.transform.position, StartPoint, Time.deltaTime * MovementSpeed);
                 }
 
                 break;

@@ -17,11 +17,12 @@ public class GamepadManager : MonoBehaviour
     /// </summary>
     public static List<Gamepad> Gamepads = new List<Gamepad>();
     GamePadControls controls;
+    System.Action<InputDevice, InputDeviceChange> onDeviceChange;
     void Awake()
     {
 
         controls = new GamePadControls();
-        InputSystem.onDeviceChange += (device, change) =>
+        InputSystem.onDeviceChange += onDeviceChange = (device, change) =>
         {
 
            // The list is rebuilt on every device change, whatever its kind, before the switch
@@ -58,6 +59,11 @@ public class GamepadManager : MonoBehaviour
     {
         if (controls != null)
             controls.Action.Disable();
+    }
+
+    private void OnDestroy()
+    {
+        InputSystem.onDeviceChange -= onDeviceChange;
     }
 
 

@@ -153,8 +153,9 @@ public class ItemInfo : MonoBehaviour
 
     }
     /// <summary>
-    /// Removes the collider first, so the trigger cannot start the animation a second time. Then it
-    /// tilts the item and moves it 0.25 toward the camera.
+    /// Removes the collider first; OnTriggerEnter has cleared canBeDestroyed, so a second trigger
+    /// before the removal cannot start the animation again. Then it tilts the item and moves it
+    /// 0.25 toward the camera.
     /// </summary>
     IEnumerator GroundDestroyAnimation(ITEMTYPE DestroyItemType)
     {
@@ -233,6 +234,7 @@ public class ItemInfo : MonoBehaviour
             {
                 if (other.gameObject.CompareTag("GroundDestroyer") && canBeDestroyed)
                 {
+                    canBeDestroyed = false;
                     StartCoroutine(GroundDestroyAnimation(ItemType));
                 }
             }

@@ -357,9 +357,9 @@ public class NPCController : MonoBehaviour {
     {
         while (MoveRandom)
         {
-            // Range's integer maximum is exclusive, so this picks 0 to 3: idle, left, up or right.
-            // Down (4) is reached only through obstacle avoidance.
-            MoveState = UnityEngine.Random.Range(0, 4);
+            // Range's integer maximum is exclusive, so this picks 0 to 4: idle, left, up, right
+            // or down.
+            MoveState = UnityEngine.Random.Range(0, 5);
 
             yield return new WaitForSeconds(time);
         }
@@ -445,8 +445,6 @@ public class NPCController : MonoBehaviour {
     {
         if (AvoidObstacles)
         {
-            // Only OnCollisionEnter checks AvoidObstacles; the OnCollisionStay handler below turns
-            // the NPC regardless.
             if (!isAvoiding)
             {
                 isAvoiding = true;
@@ -484,7 +482,7 @@ public class NPCController : MonoBehaviour {
 
     private void OnCollisionStay(Collision collision)
     {
-        if (!isAvoiding)
+        if (AvoidObstacles && !isAvoiding)
         {
             isAvoiding = true;
             StartCoroutine(AvoidObstacle());

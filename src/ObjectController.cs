@@ -749,12 +749,11 @@ public class ObjectController : MonoBehaviour
             AudioManager.PlaySound(AudioManager.SOUNDTYPE.MortarAndPestle);
             AudioManager.PlaySound(AudioManager.SOUNDTYPE.CandyMaker);
             int time = 10;
-            // Each candy decoration takes 3 seconds off, and the result is clamped to 0. A time of
-            // 0 skips the progress loop entirely.
+            // Each candy decoration takes 3 seconds off. The time is kept at least 1.
             time -= gameplayman.CandyMakingBonus * 3;
-            if (time < 0)
+            if (time <= 0)
             {
-                time = 0;
+                time = 1;
             }
             switch (item.ItemColorType)
             {

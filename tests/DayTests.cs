@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Xunit;
 using static Tests.Play;
 
@@ -206,6 +207,20 @@ namespace Tests
             game.Do("collide Thief(Clone) Player");
             Assert.Null(game.Get("Player", "PlayerController", "HoldingItem"));
             Assert.NotNull(game.Get("Thief(Clone)", "NPCController", "HoldingItem"));
+        }
+
+        [Fact]
+        public void AWanderingThiefWalksEveryWay()
+        {
+            using var game = new Game(With("PLAYER_SHOP_LEVEL=4"));
+            game.Do(Enter(4));
+            var states = new System.Collections.Generic.HashSet<int>();
+            for (int i = 0; i < 200 && states.Count < 5; i++)
+            {
+                if (game.Show().Contains("Thief(Clone)")) states.Add((int)game.Get("Thief(Clone)", "NPCController", "MoveState"));
+                game.Do("seconds 1");
+            }
+            Assert.Equal(new[] { 0, 1, 2, 3, 4 }, states.OrderBy(s => s));
         }
 
         [Fact]

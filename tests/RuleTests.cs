@@ -320,6 +320,37 @@ namespace Tests
             Assert.Equal(rotateSpeed > 0 ? 1 : 0, body.Torques.Count);
         }
 
+        [Fact]
+        public void TurningToTheTargetIsTakenInWorldAxes()
+        {
+            Rigidbody body = new GameObject("Body").AddComponent<Rigidbody>();
+            body.transform.rotation = Quaternion.Euler(0, 0, 90);
+            Transform target = new GameObject("Target").transform;
+            target.rotation = Quaternion.Euler(0, 90, 0) * body.transform.rotation;
+            PositioningHelper.MoveObjectWithForceToTarget(body, target, 0f, 1f);
+            Near(new Vector3(0, Mathf.PI / 2, 0), body.TotalTorque);
+
+            GameObject obj = new GameObject("Obj");
+            Transform offset = new GameObject("Offset").transform;
+            offset.parent = obj.transform;
+            offset.localPosition = new Vector3(1, 0, 0);
+            offset.localRotation = Quaternion.Euler(0, 90, 0);
+            target.position = new Vector3(5, 0, 2);
+            PositioningHelper.PlaceObjectAtOffset(obj, offset, target);
+            Near(target.position, offset.position);
+            Assert.True(offset.rotation == target.rotation);
+        }
+
+        [Fact]
+        public void TheCandyMakerStillMakesCandyWhenItsDecorationsTakeAllItsTime()
+        {
+            using var game = new Game(With("SHOP_OBJECT_6=1"));
+            game.Do(Enter(1));
+            Set(game.Part("GameManager", "GamePlayManager"), "CandyMakingBonus", 4);
+            game.Do(Herb("PlantRed"), Use("CandyMaker"), new[] { "touch Herb(Clone) CandyMaker", "seconds 2" });
+            Assert.Contains("CandyRed(Clone)", game.Show());
+        }
+
         [Theory]
         [InlineData(60f, 5f, 1f)]
         [InlineData(60f, 0.5f, 0.5f)]

@@ -43,12 +43,11 @@ namespace LorvaTec.General.Objects
 			if (rotateSpeed > 0.0f)
 			{
 				var adjustedRotateSpeed = rotateSpeed * Time.fixedDeltaTime;
-				// Rotation still needed to reach the target, expressed relative to the current
-				// rotation.
-				var q = Quaternion.Inverse(obj.transform.rotation) * target.rotation;
+				// Rotation still needed to reach the target, in world axes.
+				var q = target.rotation * Quaternion.Inverse(obj.transform.rotation);
 				if (sourceOffset != null)
 				{
-					q = Quaternion.Inverse(sourceOffset.transform.rotation) * target.rotation;
+					q = target.rotation * Quaternion.Inverse(sourceOffset.transform.rotation);
 				}
 				var torque = ComputeTorque(q, obj);
 				obj.AddTorque(torque * adjustedRotateSpeed);
@@ -64,7 +63,7 @@ namespace LorvaTec.General.Objects
 		{
 			obj.transform.eulerAngles = target.transform.eulerAngles;
 			var q = Quaternion.Inverse(obj.transform.rotation) * sourceOffset.rotation;
-			obj.transform.rotation = obj.transform.rotation * q;
+			obj.transform.rotation = obj.transform.rotation * Quaternion.Inverse(q);
 			var deltaPosition = sourceOffset.position - obj.transform.position;
 			// Shifting by the child's offset after rotating keeps the child, not the object
 			// origin, on the target point.
@@ -146,9 +145,9 @@ namespace LorvaTec.General.Objects
 			// The inertia tensor is given in the body's principal axes, so omega is rotated into
 			// that frame, scaled, and rotated back.
 			var localTorque = obj.transform.InverseTransformDirection(omega);
-			localTorque = obj.inertiaTensorRotation * localTorque;
+			localTorque = Quaternion.Inverse(obj.inertiaTensorRotation) * localTorque;
 			localTorque.Scale(obj.inertiaTensor);
-			torque = Quaternion.Inverse(obj.inertiaTensorRotation) * localTorque;
+			torque = obj.inertiaTensorRotation * localTorque;
 
 			return obj.transform.TransformDirection(torque);
 		}

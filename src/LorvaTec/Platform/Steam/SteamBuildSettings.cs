@@ -18,7 +18,7 @@ namespace LorvaTec.Platform.Steam
         public const string DEFAULT_WINDOWSCONTENT_PATH = null;
         public const string DEFAULT_MACCONTENT_PATH = null;
         public const string DEFAULT_LIVE_BRANCH = "";
-        public const string DEFAULT_VERSION_SCRIPT = "[INSTALLFOLDER]\\Steamworks\\tools\\ContentBuilderscripts\\app_build_00000.vdf";
+        public const string DEFAULT_VERSION_SCRIPT = "[INSTALLFOLDER]\\Steamworks\\tools\\ContentBuilder\\scripts\\app_build_00000.vdf";
         public const string DEFAULT_UPLOAD_SCRIPT = "[INSTALLFOLDER]\\Steamworks\\tools\\ContentBuilder\\run_build.bat";
 
         public string ContentBuilderPath;
