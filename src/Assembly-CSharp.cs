@@ -222,17 +222,17 @@ public class ShopItemInfo : UnityEngine.MonoBehaviour
 		// MaximumStackCount + 1 entries (index 0 is the sold-out state), and
 		// MultipleToolTopEntries needs MaximumStackCount entries because it is read at remaining -
 		// 1.
-		int num = this.MaximumStackCount - this.ActualBoughtCount;
+		int remaining = this.MaximumStackCount - this.ActualBoughtCount;
 		if (this.useMultipleUnlockGraphics)
 		{
-			this.Images[0].sprite = this.ImageSprites[num];
+			this.Images[0].sprite = this.ImageSprites[remaining];
 		}
 		// A MultipleHardToolTipIndex of 0 turns this off, so HardToolTips slot 0 can never be
 		// replaced from here. The entry is written into the scene's TooltipManager, which must
 		// exist.
-		if (this.MultipleHardToolTipIndex != 0 && num > 0)
+		if (this.MultipleHardToolTipIndex != 0 && remaining > 0)
 		{
-			UnityEngine.Object.FindObjectOfType<TooltipManager>().HardToolTips[this.MultipleHardToolTipIndex] = this.MultipleToolTopEntries[num - 1];
+			UnityEngine.Object.FindObjectOfType<TooltipManager>().HardToolTips[this.MultipleHardToolTipIndex] = this.MultipleToolTopEntries[remaining - 1];
 		}
 		this.UpdateUnlockState();
 	}
@@ -252,15 +252,15 @@ public class ShopItemInfo : UnityEngine.MonoBehaviour
 	public void BuyItem()
 	{
 		SaveFileManager.LoadGame();
-		int intAtIndex = SaveFileManager.GetIntAtIndex(SaveFileConstants.SAVECONSTS.PLAYER_MONEY);
+		int money = SaveFileManager.GetIntAtIndex(SaveFileConstants.SAVECONSTS.PLAYER_MONEY);
 		// A purchase needs enough saved money, a Price other than -1, stock left, the item's level
 		// unlocked and the extra-requirement panel hidden. The save is reloaded first so the money
 		// check uses the stored value rather than a stale one.
-		if (intAtIndex >= this.Price && this.Price != -1 && this.ActualBoughtCount < this.MaximumStackCount && this.Unlocked && !this.needLockPanel.activeSelf)
+		if (money >= this.Price && this.Price != -1 && this.ActualBoughtCount < this.MaximumStackCount && this.Unlocked && !this.needLockPanel.activeSelf)
 		{
 			// Money is deducted and the bought count written before SaveValues persists both, so a
 			// purchase is saved as one step.
-			SaveFileManager.SetIntAtIndex(intAtIndex - this.Price, SaveFileConstants.SAVECONSTS.PLAYER_MONEY);
+			SaveFileManager.SetIntAtIndex(money - this.Price, SaveFileConstants.SAVECONSTS.PLAYER_MONEY);
 			this.ActualBoughtCount++;
 			SaveFileManager.SetIntAtIndex(this.ActualBoughtCount, this.ItemSaveIndex);
 			this.SaveValues();
@@ -272,26 +272,26 @@ public class ShopItemInfo : UnityEngine.MonoBehaviour
 			// items refresh only siblings that are not yet maxed.
 			if (this.isSkill || this.isSkin)
 			{
-				foreach (UnityEngine.Transform transform in base.transform.parent.parent)
+				foreach (UnityEngine.Transform holder in base.transform.parent.parent)
 				{
-					UnityEngine.Transform child = transform.GetChild(0);
+					UnityEngine.Transform child = holder.GetChild(0);
 					child.GetComponent<ShopItemInfo>()?.Init();
-					if (transform.childCount > 1)
+					if (holder.childCount > 1)
 					{
-						child = transform.GetChild(1);
+						child = holder.GetChild(1);
 						child.GetComponent<ShopItemInfo>()?.Init();
 					}
 				}
 			}
 			else
 			{
-				foreach (UnityEngine.Transform item in base.transform.parent)
+				foreach (UnityEngine.Transform sibling in base.transform.parent)
 				{
 					// Every sibling under the same parent is expected to carry a ShopItemInfo; one
 					// without it makes this line throw.
-					if (item.GetComponent<ShopItemInfo>().ActualBoughtCount < item.GetComponent<ShopItemInfo>().MaximumStackCount)
+					if (sibling.GetComponent<ShopItemInfo>().ActualBoughtCount < sibling.GetComponent<ShopItemInfo>().MaximumStackCount)
 					{
-						item.GetComponent<ShopItemInfo>().Init();
+						sibling.GetComponent<ShopItemInfo>().Init();
 					}
 				}
 			}
@@ -324,10 +324,10 @@ public class ShopItemInfo : UnityEngine.MonoBehaviour
 
 	private void UpdateStackCount()
 	{
-		int num = this.MaximumStackCount - this.ActualBoughtCount;
+		int remaining = this.MaximumStackCount - this.ActualBoughtCount;
 		// The flip to the sold-out face only starts on an active object, since a coroutine cannot
 		// start on an inactive one; skills never flip because they show MAX instead.
-		if (num == 0 && !this.isSkill && base.gameObject.activeSelf)
+		if (remaining == 0 && !this.isSkill && base.gameObject.activeSelf)
 		{
 			base.StartCoroutine(this.BuyAnimation());
 		}
@@ -364,10 +364,10 @@ public class ShopItemInfo : UnityEngine.MonoBehaviour
 		{
 			for (int j = 0; j < this.CountTexts.Length; j++)
 			{
-				this.CountTexts[j].text = "x" + num;
+				this.CountTexts[j].text = "x" + remaining;
 			}
 			// Single-stock items show no count at all, rather than "x1" or "x0".
-			if (num <= 1 && this.MaximumStackCount <= 1)
+			if (remaining <= 1 && this.MaximumStackCount <= 1)
 			{
 				for (int k = 0; k < this.CountTexts.Length; k++)
 				{
@@ -377,11 +377,11 @@ public class ShopItemInfo : UnityEngine.MonoBehaviour
 		}
 		if (this.useMultipleUnlockGraphics)
 		{
-			this.Images[0].sprite = this.ImageSprites[num];
+			this.Images[0].sprite = this.ImageSprites[remaining];
 		}
-		if (this.MultipleHardToolTipIndex != 0 && num > 0)
+		if (this.MultipleHardToolTipIndex != 0 && remaining > 0)
 		{
-			UnityEngine.Object.FindObjectOfType<TooltipManager>().HardToolTips[this.MultipleHardToolTipIndex] = this.MultipleToolTopEntries[num - 1];
+			UnityEngine.Object.FindObjectOfType<TooltipManager>().HardToolTips[this.MultipleHardToolTipIndex] = this.MultipleToolTopEntries[remaining - 1];
 		}
 	}
 
@@ -406,7 +406,7 @@ public class ShopItemInfo : UnityEngine.MonoBehaviour
 					// DefaultPrice 100, factor 1.5, two bought gives (int)(100 * 1.5 * 3) = 450.
 					// With nothing bought the base price is used, so the first purchase never
 					// applies the factor.
-					this.Price = (int)((float)this.DefaultPrice * this.IncreasePerBuyFactor * (float)(SaveFileManager.GetIntAtIndex(this.ItemSaveIndex) + 1));
+					this.Price = (int)(this.DefaultPrice * this.IncreasePerBuyFactor * (SaveFileManager.GetIntAtIndex(this.ItemSaveIndex) + 1));
 				}
 			}
 			for (int i = 0; i < this.PriceTexts.Length; i++)
