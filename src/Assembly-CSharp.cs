@@ -612,50 +612,50 @@ public class TooltipManager : UnityEngine.MonoBehaviour
 	public void ShowHardToolTip(int index)
 	{
 		this.ToolTipObject.SetActive(true);
-		int num = -1;
+		int skillIndex = -1;
 		switch (this.HardToolTips[index])
 		{
 		case "@SkillToolTip0":
-			num = -1;
+			skillIndex = -1;
 			break;
 		case "@SkillToolTip1":
-			num = 0;
+			skillIndex = 0;
 			break;
 		case "@SkillToolTip2":
-			num = 1;
+			skillIndex = 1;
 			break;
 		case "@SkillToolTip3":
-			num = 2;
+			skillIndex = 2;
 			break;
 		case "@SkillToolTip4":
-			num = 3;
+			skillIndex = 3;
 			break;
 		case "@SkillToolTip5":
-			num = 4;
+			skillIndex = 4;
 			break;
 		case "@SkillToolTip6":
-			num = 5;
+			skillIndex = 5;
 			break;
 		case "@SkillToolTip7":
-			num = 6;
+			skillIndex = 6;
 			break;
 		case "@SkillToolTip8":
-			num = 7;
+			skillIndex = 7;
 			break;
 		case "@SkillToolTip9":
-			num = 8;
+			skillIndex = 8;
 			break;
 		case "@SkillToolTip10":
-			num = 9;
+			skillIndex = 9;
 			break;
 		}
-		if (num == -1)
+		if (skillIndex == -1)
 		{
 			this.ToolTipText.text = LocaManager.TranslateText("@SkillToolTip0");
 		}
 		else
 		{
-			this.ShowSkillVariableToolTip(num);
+			this.ShowSkillVariableToolTip(skillIndex);
 		}
 	}
 
@@ -713,8 +713,8 @@ public class TooltipManager : UnityEngine.MonoBehaviour
 	/// </summary>
 	public string ShowValueToolTip(string text, char variable, int val)
 	{
-		string[] array = LocaManager.TranslateText(text).Split(variable);
-		return array[0] + val + array[1];
+		string[] parts = LocaManager.TranslateText(text).Split(variable);
+		return parts[0] + val + parts[1];
 	}
 }
 public class UIAnimationManager : UnityEngine.MonoBehaviour
@@ -801,7 +801,7 @@ public class UIAnimationManager : UnityEngine.MonoBehaviour
 		{
 			// Progress reaches 1 after about a third of a second whatever the frame rate; the
 			// exact destination is set afterwards because the last step overshoots.
-			this._enableProgress += 3f * UnityEngine.Time.deltaTime;
+			this._enableProgress += UIAnimationManager.AnimationSpeed * UnityEngine.Time.deltaTime;
 			targetTrans.anchoredPosition = UnityEngine.Vector2.Lerp(origin, destination, this._enableProgress);
 			yield return null;
 		}
@@ -819,7 +819,7 @@ public class UIAnimationManager : UnityEngine.MonoBehaviour
 		UnityEngine.RectTransform targetTrans = target.GetComponent<UnityEngine.RectTransform>();
 		while (this._disableProgress < 1f)
 		{
-			this._disableProgress += 3f * UnityEngine.Time.deltaTime;
+			this._disableProgress += UIAnimationManager.AnimationSpeed * UnityEngine.Time.deltaTime;
 			targetTrans.anchoredPosition = UnityEngine.Vector2.Lerp(origin, destination, this._disableProgress);
 			yield return null;
 		}
@@ -839,7 +839,7 @@ public class UIAnimationManager : UnityEngine.MonoBehaviour
 		UnityEngine.RectTransform targetTrans = target.GetComponent<UnityEngine.RectTransform>();
 		while (this._enableProgress < 1f)
 		{
-			this._enableProgress += 3f * UnityEngine.Time.deltaTime;
+			this._enableProgress += UIAnimationManager.AnimationSpeed * UnityEngine.Time.deltaTime;
 			targetTrans.anchoredPosition = UnityEngine.Vector2.Lerp(origin, destination, this._enableProgress);
 			yield return null;
 		}
@@ -854,7 +854,7 @@ public class UIAnimationManager : UnityEngine.MonoBehaviour
 		// Seconds per step spread countTime over the difference; counting 0 to 50 in 2 seconds
 		// waits 0.04 s each. The count only moves up, so endNumber below startNumber never stops.
 		// Equal numbers divide by zero, but the loop is skipped.
-		float stepTime = countTime / (float)global::System.Math.Abs(endNumber - startNumber);
+		float stepTime = countTime / global::System.Math.Abs(endNumber - startNumber);
 		int current = startNumber;
 		while (current != endNumber)
 		{
@@ -897,8 +897,8 @@ public class UIObjectAnimator : UnityEngine.MonoBehaviour
 		{
 			// Scale swings between StartScale and StartScale + ScaleFactor, using the x scale as
 			// the base for all axes.
-			float num = this.StartScale + UnityEngine.Mathf.PingPong(UnityEngine.Time.time * this.ScaleSpeed, 1f) * this.ScaleFactor;
-			base.transform.localScale = new UnityEngine.Vector3(num, num, num);
+			float scale = this.StartScale + UnityEngine.Mathf.PingPong(UnityEngine.Time.time * this.ScaleSpeed, 1f) * this.ScaleFactor;
+			base.transform.localScale = new UnityEngine.Vector3(scale, scale, scale);
 		}
 		if (this.DoRotatePingPong)
 		{
