@@ -29,7 +29,7 @@ public class UnlockableObject : MonoBehaviour
     private void Start()
     {
         objectcontroller = gameObject.GetComponent<ObjectController>();
-        UnluckByMonth();
+        UnlockByMonth();
         if (EnableItemsCheck)
         {
 			if(!GameSettings.EnableEventItems)
@@ -116,7 +116,7 @@ public class UnlockableObject : MonoBehaviour
     }
 
 
-    private void UnluckByMonth()
+    private void UnlockByMonth()
     {
         // Only sets the active state when a month is given; otherwise the scene's own state is
         // left unchanged.
