@@ -97,13 +97,13 @@ public class VersusManager : MonoBehaviour
     }
     void UpdateVersusUi()
     {
-        foreach (Text T in LeftCustomersCountTexts)
+        foreach (Text countText in LeftCustomersCountTexts)
         {
-            T.text = CustomersCountLeft + "/10";
+            countText.text = CustomersCountLeft + "/10";
         }
-        foreach (Text T in RightCustomersCountTexts)
+        foreach (Text countText in RightCustomersCountTexts)
         {
-            T.text = CustomersCountRight + "/10";
+            countText.text = CustomersCountRight + "/10";
         }
 
         LeftCustomersMoodSlider.value = CustomersMoodLeft;
