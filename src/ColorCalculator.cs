@@ -10,40 +10,40 @@ public class ColorCalculator : MonoBehaviour
     public static Vector3 RGBtoRYB(Color32 rgb)
     {
         float redness = rgb.r;
-        float greeness = rgb.g;
+        float greenness = rgb.g;
         float blueness = rgb.b;
 
         float ryb_red = redness;
-        float ryb_yellow = greeness;
+        float rgb_green = greenness;
         float ryb_blue = blueness;
 
         //Color Removal from Color
-        float blacknessToRemove = Mathf.Min(ryb_red, Mathf.Min(ryb_yellow, ryb_blue));
+        float blacknessToRemove = Mathf.Min(ryb_red, Mathf.Min(rgb_green, ryb_blue));
 
         ryb_red -= blacknessToRemove;
-        ryb_yellow -= blacknessToRemove;
+        rgb_green -= blacknessToRemove;
         ryb_blue -= blacknessToRemove;
 
         //Colored RYB = MaxTint - Blackness
-        float MaxTintColor = Mathf.Max(ryb_red, Mathf.Max(ryb_yellow, ryb_blue));
+        float MaxTintColor = Mathf.Max(ryb_red, Mathf.Max(rgb_green, ryb_blue));
 
 
         //Color Mixing
-        float Yellowness = Mathf.Min(ryb_red, ryb_yellow);
+        float Yellowness = Mathf.Min(ryb_red, rgb_green);
 
         ryb_red -= Yellowness;
-        ryb_yellow -= Yellowness;
+        rgb_green -= Yellowness;
 
         // Splitting the leftover green between yellow and blue keeps green from counting at full
         // strength in both channels.
-        if (ryb_blue > 0.0f && ryb_yellow > 0.0f)
+        if (ryb_blue > 0.0f && rgb_green > 0.0f)
         {
             ryb_blue /= 2.0f;
-            ryb_yellow /= 2.0f;
+            rgb_green /= 2.0f;
         }
 
-        Yellowness += ryb_yellow;
-        ryb_blue += ryb_yellow;
+        Yellowness += rgb_green;
+        ryb_blue += rgb_green;
 
 
         //Output wird normalisiert
@@ -78,64 +78,64 @@ public class ColorCalculator : MonoBehaviour
     /// </summary>
     public static Color32 RYBtoRGB(Vector3 ryb)
     {
-        float paintness = ryb.x;
+        float redness = ryb.x;
         float yellowness = ryb.y;
         float blueness = ryb.z;
 
-        float RGB_r = paintness;
-        float RGB_g = yellowness;
+        float RGB_r = redness;
+        float RYB_yellow = yellowness;
         float RGB_b = blueness;
 
         //Farbe die von den Zahlen übrig bleibt
-        float blacknessToRemove = Mathf.Min(RGB_r, Mathf.Min(RGB_g, RGB_b));
+        float blacknessToRemove = Mathf.Min(RGB_r, Mathf.Min(RYB_yellow, RGB_b));
 
         RGB_r -= blacknessToRemove;
-        RGB_g -= blacknessToRemove;
+        RYB_yellow -= blacknessToRemove;
         RGB_b -= blacknessToRemove;
 
 
         //Farbeinteilung
-        float MaxTint = Mathf.Max(RGB_r, Mathf.Max(RGB_g, RGB_b));
+        float MaxTint = Mathf.Max(RGB_r, Mathf.Max(RYB_yellow, RGB_b));
 
         // Extract green from the yellow and blue channels
-        float paintYellowness = Mathf.Min(RGB_g, RGB_b);
-        RGB_g -= paintYellowness;
-        RGB_b -= paintYellowness;
+        float RGB_green = Mathf.Min(RYB_yellow, RGB_b);
+        RYB_yellow -= RGB_green;
+        RGB_b -= RGB_green;
 
-        // Doubling here undoes the halving in RGBtoRYB when blue and yellow were both present.
-        if (RGB_b > 0.0f && paintYellowness > 0.0f)
+        // Doubling here undoes the halving in RGBtoRYB when blue and green were both present.
+        if (RGB_b > 0.0f && RGB_green > 0.0f)
         {
             RGB_b *= 2.0f;
-            paintYellowness *= 2.0f;
+            RGB_green *= 2.0f;
         }
 
-        RGB_r += RGB_g;
-        paintYellowness += RGB_g;
+        RGB_r += RYB_yellow;
+        RGB_green += RYB_yellow;
 
 
 
         //normalisation
-        float MaxTintNormal = Mathf.Max(RGB_r, Mathf.Max(paintYellowness, RGB_b));
+        float MaxTintNormal = Mathf.Max(RGB_r, Mathf.Max(RGB_green, RGB_b));
 
         if (MaxTintNormal > 0.0f)
         {
             float fNormal = MaxTint / MaxTintNormal;
 
             RGB_r *= fNormal;
-            paintYellowness *= fNormal;
+            RGB_green *= fNormal;
             RGB_b *= fNormal;
         }
 
         //Add removed blackness back in
         RGB_r += blacknessToRemove;
-        paintYellowness += blacknessToRemove;
+        RGB_green += blacknessToRemove;
         RGB_b += blacknessToRemove;
 
         RGB_r = Mathf.Floor(RGB_r);
-        paintYellowness = Mathf.Floor(paintYellowness);
+        RGB_green = Mathf.Floor(RGB_green);
         RGB_b = Mathf.Floor(RGB_b);
 
-        return new Color32((byte)RGB_r, (byte)paintYellowness, (byte)RGB_b, 255);
+        return new Color32((byte)RGB_r, (byte)RGB_green, (byte)RGB_b, 255);
     }
 
     /// <summary>
