@@ -12,7 +12,7 @@ public class ChestController : MonoBehaviour
     public string storeditem;
     public int chestIndex;
    
-    bool firstUpdate;
+    bool firstUpdateDone;
 
     private void Start()
     {
@@ -21,7 +21,7 @@ public class ChestController : MonoBehaviour
     private void Update()
     {
         // Runs once, on the first frame after Start, so objectcontroller is already set.
-        if (!firstUpdate) 
+        if (!firstUpdateDone) 
         {
             
             ChestController chestController = GetComponent<ChestController>();
@@ -87,7 +87,7 @@ public class ChestController : MonoBehaviour
                     break;
             }
 
-            firstUpdate = true;
+            firstUpdateDone = true;
         }
     }
     /// <summary>
