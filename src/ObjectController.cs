@@ -34,7 +34,7 @@ public class ObjectController : MonoBehaviour
     public bool IsProcessing;
     public bool IsInfluencedBySkill;
     public bool IsInfluencedBySkill2;
-    GameObject FlowerPotChild;
+    GameObject SpawnedItemOnTop;
     GamePlayManager gameplayman;
 
     public enum OBJECTTYPE
@@ -176,18 +176,18 @@ public class ObjectController : MonoBehaviour
             case OBJECTTYPE.Plant:
                 // The spawned item sits 0.25 above the object on z. Once the player moves it away,
                 // the object becomes solid again and can be used for another cycle.
-                if (FlowerPotChild != null && gameObject.tag == "IgnorePlayerTrigger" && FlowerPotChild.transform.position != transform.position + new Vector3(0, 0, 0.25f))
+                if (SpawnedItemOnTop != null && gameObject.tag == "IgnorePlayerTrigger" && SpawnedItemOnTop.transform.position != transform.position + new Vector3(0, 0, 0.25f))
                 {
                     gameObject.tag = "Solid";
-                    FlowerPotChild = null;
+                    SpawnedItemOnTop = null;
                 }
                 break;
 
             case OBJECTTYPE.BrewingStandFlaskHolder:
-                if (FlowerPotChild != null && gameObject.tag == "IgnorePlayerTrigger" && FlowerPotChild.transform.position != transform.position + new Vector3(0, 0, 0.25f))
+                if (SpawnedItemOnTop != null && gameObject.tag == "IgnorePlayerTrigger" && SpawnedItemOnTop.transform.position != transform.position + new Vector3(0, 0, 0.25f))
                 {
                     gameObject.tag = "Solid";
-                    FlowerPotChild = null;
+                    SpawnedItemOnTop = null;
                 }
                 break;
         }
@@ -1014,7 +1014,7 @@ public class ObjectController : MonoBehaviour
                     newItem.GetComponent<ItemInfo>().ItemColor = ObjectColor;
                     if (ObjectType == OBJECTTYPE.Plant || ObjectType == OBJECTTYPE.BrewingStandFlaskHolder)
                     {
-                        FlowerPotChild = newItem;
+                        SpawnedItemOnTop = newItem;
                     }
                 }
                 ProgressSlider.value = 0;
