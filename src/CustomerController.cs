@@ -50,7 +50,7 @@ public class CustomerController : MonoBehaviour
     public bool WishHugeFlask;
     public GameObject[] WishFlasks;
 
-    private float CampareColorResult;
+    private float CompareColorResult;
 
     private bool HugeFlasksAllowed = false;
     private bool DarkPotionsAllowed = false;
@@ -329,7 +329,7 @@ public class CustomerController : MonoBehaviour
                 }
                 else
                 {
-                    ChangeMood(CampareColorResult);
+                    ChangeMood(CompareColorResult);
                 }
 
                 MoodSpriteRenderer.gameObject.SetActive(true);
@@ -417,41 +417,41 @@ public class CustomerController : MonoBehaviour
         // the sphere always shows the next wish.
         ItemWishColorType = NextItemWishColorType;
 
-        int NextTracker = Random.Range(0, PossibleColorTypeWishes.Length);
+        int NextWishIndex = Random.Range(0, PossibleColorTypeWishes.Length);
 
         // In stage 2 a draw from the basic colours gets one reroll, which biases the preview
         // towards indices 3 and up without excluding the basic ones.
         if(StoryManager.CurrentStage == 2)
         {
-            if(NextTracker < 3)
+            if(NextWishIndex < 3)
             {
-                NextTracker = Random.Range(0, PossibleColorTypeWishes.Length);
+                NextWishIndex = Random.Range(0, PossibleColorTypeWishes.Length);
             }
         }
 
-        NextItemWishColorType = PossibleColorTypeWishes[NextTracker];
+        NextItemWishColorType = PossibleColorTypeWishes[NextWishIndex];
 
-        float WishTrackerBrownColor = 0.5f;
-        float WishTrackerDarkColor = 0.5f;
+        float SpecialWishThreshold = 0.5f;
+        float BlackWishThreshold = 0.5f;
 
         if(StoryManager.CurrentStage == 4)
         {
-            WishTrackerDarkColor = 0.3f;
-            WishTrackerBrownColor = 0.3f;
+            BlackWishThreshold = 0.3f;
+            SpecialWishThreshold = 0.3f;
         }
         if (StoryManager.CurrentStage == 8)
         {
-            WishTrackerDarkColor = 0.7f;
-            WishTrackerBrownColor = 0.3f;
+            BlackWishThreshold = 0.7f;
+            SpecialWishThreshold = 0.3f;
         }
 
         // Black or white replaces the drawn colour only when unlocked. In stage 8, for example,
         // there is a 70% chance to pass the first roll, then 30% black and 70% white.
-        if (Random.value > WishTrackerBrownColor)
+        if (Random.value > SpecialWishThreshold)
         {
             
 
-            if (Random.value > WishTrackerDarkColor)
+            if (Random.value > BlackWishThreshold)
             {
                 if(DarkPotionsAllowed == true)
                 {
@@ -534,7 +534,7 @@ public class CustomerController : MonoBehaviour
     }
 
     /// <summary>
-    /// Also stores the result in CampareColorResult, which the Pay state uses to pick the mood
+    /// Also stores the result in CompareColorResult, which the Pay state uses to pick the mood
     /// sprite.
     /// </summary>
     float CompareColors(ColorManager.ColorType color1, ColorManager.ColorType color2)
@@ -546,7 +546,7 @@ public class CustomerController : MonoBehaviour
             Result = 1;
         }
 
-        CampareColorResult = Result;
+        CompareColorResult = Result;
 
         return Result;
     }
@@ -571,7 +571,7 @@ public class CustomerController : MonoBehaviour
                     {
                         if (CompareColors(ItemWishColorType, II.ItemColorType) == 1)
                         {
-                            bool Bool = false;
+                            bool CountsForLeft = false;
                             if (gameplayman.GameMode == 2)
                             {
                                 // In versus mode, a potion arriving more than one unit left of the
@@ -579,7 +579,7 @@ public class CustomerController : MonoBehaviour
                                 // the right.
                                 if (other.gameObject.transform.position.x < transform.position.x - 1)
                                 {
-                                    Bool = true;
+                                    CountsForLeft = true;
                                 }
                             }
 
@@ -599,7 +599,7 @@ public class CustomerController : MonoBehaviour
                             if (WishHugeFlask == true)
                             {
                                 // Only reachable when the size is neither small, medium nor large,
-                                // since line 657 already filtered small; such sizes halve the
+                                // as the check above already filtered small; such sizes halve the
                                 // mood.
                                 if (II.ItemSize != ItemInfo.ITEMSIZE.Medium && II.ItemSize != ItemInfo.ITEMSIZE.Large)
                                 {
@@ -680,7 +680,7 @@ public class CustomerController : MonoBehaviour
 
                             if (gameplayman.GameMode == 2)
                             {
-                                if (Bool == true)
+                                if (CountsForLeft == true)
                                 {
                                     gameplayman.versusman.AddVersusScore(Result, VersusManager.SIDE.Left);
                                 }
@@ -698,11 +698,11 @@ public class CustomerController : MonoBehaviour
                 {
                     if (II.ItemColorType == ColorManager.ColorType.Red)
                     {
-                        ColorManager.ColorType TrackerCol = ItemWishColorType;
+                        ColorManager.ColorType PreviousWish = ItemWishColorType;
 
                         // Rerolls until the current wish changes; each pass also advances the
                         // preview and the sphere colour.
-                        while(ItemWishColorType == TrackerCol)
+                        while(ItemWishColorType == PreviousWish)
                         {
                             CreateNewWish();
                         }
@@ -802,7 +802,7 @@ public class CustomerController : MonoBehaviour
 
         while (WaitTime*10 >= WaitedTime)
         {
-            TimerImage.fillAmount = 1 - ((float)WaitedTime / (float)(WaitTime * 10));
+            TimerImage.fillAmount = 1 - ((float)WaitedTime / (WaitTime * 10));
 
             if (TimerImage.fillAmount < 0.25f && TimerImage.color != Color.red)
             {
