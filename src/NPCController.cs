@@ -295,8 +295,8 @@ public class NPCController : MonoBehaviour {
         isDespawning = true;
         yield return new WaitForSeconds(delay);
 
-        foreach (var item in gameObject.GetComponents<Collider>())
-            item.enabled = false;
+        foreach (var ownCollider in gameObject.GetComponents<Collider>())
+            ownCollider.enabled = false;
 
         // A carried item is destroyed with the NPC, so a stolen item is lost unless released
         // first.
@@ -418,27 +418,27 @@ public class NPCController : MonoBehaviour {
     /// </summary>
     bool RallanixSkillCheck(PlayerController player)
     {
-        bool wasFound = false;
+        bool isImmune = false;
         switch (player.PlayerIndex)
         {
             case 0:
                 if (SaveFileManager.GetIntAtIndex(SaveFileConstants.SAVECONSTS.PRESET_SKIN_PLAYER_1) == 8)
-                    wasFound = true;
+                    isImmune = true;
                 break;
             case 1:
                 if (SaveFileManager.GetIntAtIndex(SaveFileConstants.SAVECONSTS.PRESET_SKIN_PLAYER_2) == 8)
-                    wasFound = true;
+                    isImmune = true;
                 break;
             case 2:
                 if (SaveFileManager.GetIntAtIndex(SaveFileConstants.SAVECONSTS.PRESET_SKIN_PLAYER_3) == 8)
-                    wasFound = true;
+                    isImmune = true;
                 break;
             case 3:
                 if (SaveFileManager.GetIntAtIndex(SaveFileConstants.SAVECONSTS.PRESET_SKIN_PLAYER_4) == 8)
-                    wasFound = true;
+                    isImmune = true;
                 break;
         }
-        return wasFound;
+        return isImmune;
     }
 
     void OnCollisionEnter(Collision collision)
