@@ -55,7 +55,7 @@ public class NPCSpawnManager : MonoBehaviour
         // Spawners whose level requirement is above the current story stage never start.
         if (StoryManager.CurrentStage >= LevelRequirement)
         {
-            StartCoroutine(StartSpawnFrequence());
+            StartCoroutine(SpawnLoop());
         }
     }
 
@@ -102,7 +102,7 @@ public class NPCSpawnManager : MonoBehaviour
         SpawnedNPC.GetComponent<NPCController>().CharacterSpriteRenderer.flipX = flip;
     }
 
-    IEnumerator StartSpawnFrequence()
+    IEnumerator SpawnLoop()
     {
         yield return new WaitForSeconds(SpawnTimeDelay);
         // The wait for end of frame lets other objects finish their Start before GamePlayManager
