@@ -43,8 +43,8 @@ public class CameraController : MonoBehaviour
                     Total.x += target.transform.position.x;
                     Total.y += target.transform.position.z;
                 }
-                Total.x /= (float)Targets.Count;
-                Total.y /= (float)Targets.Count;
+                Total.x /= Targets.Count;
+                Total.y /= Targets.Count;
 
 
                 // A lerp factor of 1 snaps straight to the centre each frame.
