@@ -64,9 +64,8 @@ public class MenuManager : MonoBehaviour
     private IEnumerator LateInitVideo()
     {
         yield return new WaitForSecondsRealtime(0.2f);
-        bool tempactiveState = true;
 
-        if (VideoPanel != null) VideoPanel.SetActive(tempactiveState);
+        if (VideoPanel != null) VideoPanel.SetActive(true);
         yield return null;
     }
 
@@ -480,18 +479,18 @@ public class MenuManager : MonoBehaviour
     /// </summary>
     private string GetPlayerSkinSecondLine(SaveFileConstants.SAVECONSTS skin, string classname, int price)
     {
-        string temp = "";
+        string secondLine = "";
 
         if (SaveFileManager.GetBoolAtIndex(skin))
         {
-            temp += "";
+            secondLine += "";
         }
         else
         {
-            temp += "";
+            secondLine += "";
         }
 
-        return temp;
+        return secondLine;
     }
 
     /// <summary>
@@ -503,9 +502,9 @@ public class MenuManager : MonoBehaviour
         if (AddPlayerButtons[0] != null)
         {
             int index = 0;
-            foreach (bool b in GameSettings.PlayersEnabled)
+            foreach (bool playerEnabled in GameSettings.PlayersEnabled)
             {
-                if (b)
+                if (playerEnabled)
                 {
                     AddPlayerButtons[index].onClick.Invoke();
                 }
