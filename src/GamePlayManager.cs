@@ -195,13 +195,13 @@ public class GamePlayManager : MonoBehaviour
             Menu.SetActive(!Menu.activeSelf);
             SetCursorVisible(Menu.activeSelf);
 
-            GameObject quitfail = GameObject.Find("QuitButton");
-            if(quitfail != null)
-                quitfail.GetComponent<Button>().Select();
+            GameObject quitButton = GameObject.Find("QuitButton");
+            if(quitButton != null)
+                quitButton.GetComponent<Button>().Select();
 
-            GameObject resumefail = GameObject.Find("ResumeButton");
-            if (resumefail != null)
-                resumefail.GetComponent<Button>().Select();
+            GameObject resumeButton = GameObject.Find("ResumeButton");
+            if (resumeButton != null)
+                resumeButton.GetComponent<Button>().Select();
         }
 
         foreach (GameObject player in GameObject.FindGameObjectsWithTag("Player"))
@@ -224,7 +224,7 @@ public class GamePlayManager : MonoBehaviour
         if (!MusicStartedFadingOut && TimeSecounds == 10)
         {
             MusicStartedFadingOut = true;
-            StartCoroutine(FadeMisucOut());
+            StartCoroutine(FadeMusicOut());
         }
 
         if (!BeepsStarted && TimeSecounds == 5)
@@ -359,9 +359,9 @@ public class GamePlayManager : MonoBehaviour
         AudioManager.PlaySound(AudioManager.SOUNDTYPE.TimerEnd);
 
         //end the game by just deactivating the objects in the scene
-        foreach (var go in GameObject.FindGameObjectsWithTag("Player"))
+        foreach (var player in GameObject.FindGameObjectsWithTag("Player"))
         {
-            go.SetActive(false);
+            player.SetActive(false);
         }
         foreach (var script in FindObjectsOfType<NPCSpawnManager>())
         {
@@ -385,12 +385,11 @@ public class GamePlayManager : MonoBehaviour
         // Average throws on an empty list, so with no moods the slider is set to 0.
         if (Moods.Count > 0)
         {
-            var moodvalue = Moods.Average();
-            MoodSlider.value = moodvalue;
+            MoodSlider.value = Moods.Average();
         }
         else
         {
-            MoodSlider.value = (float) 0;
+            MoodSlider.value = 0f;
         }
 
         if (GameMode == 0 || GameMode == 1)
@@ -420,18 +419,18 @@ public class GamePlayManager : MonoBehaviour
         yield return null;
     }
 
-    IEnumerator FadeMisucOut()
+    IEnumerator FadeMusicOut()
     {
         AudioManager audioman = FindObjectOfType<AudioManager>();
 
         audioman.UpdateVolume = false;
         // Step is 1% of the starting volume every 0.1 s, so the fade takes about 10 s, matching
         // the start at 10 seconds left.
-        float VolumeAdjustSteps = audioman.MusicVolume * 0.01f;
+        float volumeStep = audioman.MusicVolume * 0.01f;
 
         while (audioman.MusicVolume > 0f)
         {
-            audioman.MusicSource.volume -= VolumeAdjustSteps;
+            audioman.MusicSource.volume -= volumeStep;
             yield return new WaitForSeconds(0.1f);
         }
 
