@@ -76,9 +76,9 @@ public class GamepadManager : MonoBehaviour
 
     void Update()
     {
-        foreach (InputDevice d in InputSystem.disconnectedDevices)
+        foreach (InputDevice device in InputSystem.disconnectedDevices)
         {
-            Debug.Log(d.name);
+            Debug.Log(device.name);
         }
 
     }
@@ -106,37 +106,36 @@ public class GamepadManager : MonoBehaviour
     static public Gamepad GetGamepad(int index)
     {
        
-        Gamepad gp = Gamepads[0];
         return Gamepads[index];
 
     }
     static public bool GamepadExist(int index)
     {
-        bool temp = false;
+        bool exists = false;
         // Checks the live Gamepad.all count rather than the cached list, so the two can differ
         // until the next rebuild.
         if (Gamepad.all.Count - 1 >= index)
         {
-            temp = true;
+            exists = true;
         }
 
-        return temp;
+        return exists;
     }
 
     static public bool DeviceDisconnected()
     {
-        bool temp = false;
+        bool disconnected = false;
 
-        foreach (InputDevice d in InputSystem.disconnectedDevices)
+        foreach (InputDevice device in InputSystem.disconnectedDevices)
         {
             // Devices that are not gamepads become null when cast and are not found in the list.
-            if (Gamepads.Contains(d as Gamepad))
+            if (Gamepads.Contains(device as Gamepad))
             {
-                temp = true;
+                disconnected = true;
             }
         }
 
-        return temp;
+        return disconnected;
     }
    
     static public Vector2 LeftStickValue(int index)
