@@ -26,14 +26,14 @@ public class MenuPlatformManager : MonoBehaviour
 		if( GameSettings.CurrentPlatform == GameSettings.Platform.XBoxOne ||  GameSettings.CurrentPlatform == GameSettings.Platform.SeriesX || GameSettings.CurrentPlatform == GameSettings.Platform.NintendoSwitch)
         {
         BuildParameters.TargetStore = TargetStorePlatform.SWITCH;
-        DependsOnTargetPlatforms[] comps = dependsOnTargetPlatforms.GetComponents<DependsOnTargetPlatforms>(); //this wil find duplicate depends on target platforms
+        DependsOnTargetPlatforms[] dependents = dependsOnTargetPlatforms.GetComponents<DependsOnTargetPlatforms>(); //this wil find duplicate depends on target platforms
 
         // Every DependsOnTargetPlatforms component on that object is overwritten, and its Awake is
         // called again so it reapplies with the new list.
-        foreach(DependsOnTargetPlatforms d in comps)
+        foreach(DependsOnTargetPlatforms dependent in dependents)
         {
-        d.TargetPlatforms = new TargetStorePlatform[]{TargetStorePlatform.SWITCH};
-        d.Awake();
+        dependent.TargetPlatforms = new TargetStorePlatform[]{TargetStorePlatform.SWITCH};
+        dependent.Awake();
         }
         }
 		}
