@@ -13,11 +13,11 @@ namespace LorvaTec.General.CodeBasics
 	{
 		private Queue<T> _elements;
 
-		private int _eleCount;
+		private int _maxElements;
 		
 		public Average(int maxElements)
 		{
-			_eleCount = maxElements;
+			_maxElements = maxElements;
 			_elements = new Queue<T>();
 		}
 
@@ -27,7 +27,7 @@ namespace LorvaTec.General.CodeBasics
 			_elements.Enqueue(element);
 			// Oldest values are dropped first, so with maxElements 3, adding 1, 2, 3, 4 averages
 			// 2, 3 and 4.
-			while (_elements.Count>_eleCount)
+			while (_elements.Count>_maxElements)
 			{
 				_elements.Dequeue();
 			}
