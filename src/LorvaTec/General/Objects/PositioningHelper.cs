@@ -10,12 +10,12 @@ namespace LorvaTec.General.Objects
 		/// Time.fixedDeltaTime. When sourceOffset is given, that point rather than the body's
 		/// origin is steered onto the target.
 		/// </summary>
-		public static void MoveObjectWithForceToTarget(Rigidbody obj, Transform target, float moveSpeed, float rotateSpeed, Transform sourceOffset = null, float distanceFactor = 0.0f)
+		public static void MoveObjectWithForceToTarget(Rigidbody body, Transform target, float moveSpeed, float rotateSpeed, Transform sourceOffset = null, float distanceFactor = 0.0f)
 		{
 			
 			if (moveSpeed > 0.0f)
 			{
-				var direction = target.position - obj.transform.position;
+				var direction = target.position - body.transform.position;
 				if (sourceOffset != null)
 				{
 					direction = target.position - sourceOffset.position;
@@ -36,7 +36,7 @@ namespace LorvaTec.General.Objects
 					adjustedMoveSpeed /= -multiplierValue;
 				}
 				
-				obj.AddForce(direction.normalized * adjustedMoveSpeed);
+				body.AddForce(direction.normalized * adjustedMoveSpeed);
 			}
 			
 			
@@ -44,13 +44,13 @@ namespace LorvaTec.General.Objects
 			{
 				var adjustedRotateSpeed = rotateSpeed * Time.fixedDeltaTime;
 				// Rotation still needed to reach the target, in world axes.
-				var q = target.rotation * Quaternion.Inverse(obj.transform.rotation);
+				var rotationToTarget = target.rotation * Quaternion.Inverse(body.transform.rotation);
 				if (sourceOffset != null)
 				{
-					q = target.rotation * Quaternion.Inverse(sourceOffset.transform.rotation);
+					rotationToTarget = target.rotation * Quaternion.Inverse(sourceOffset.transform.rotation);
 				}
-				var torque = ComputeTorque(q, obj);
-				obj.AddTorque(torque * adjustedRotateSpeed);
+				var torque = ComputeTorque(rotationToTarget, body);
+				body.AddTorque(torque * adjustedRotateSpeed);
 			}
 		}
 
@@ -62,8 +62,8 @@ namespace LorvaTec.General.Objects
 		public static void PlaceObjectAtOffset(GameObject obj, Transform sourceOffset, Transform target)
 		{
 			obj.transform.eulerAngles = target.transform.eulerAngles;
-			var q = Quaternion.Inverse(obj.transform.rotation) * sourceOffset.rotation;
-			obj.transform.rotation = obj.transform.rotation * Quaternion.Inverse(q);
+			var offsetRotation = Quaternion.Inverse(obj.transform.rotation) * sourceOffset.rotation;
+			obj.transform.rotation = obj.transform.rotation * Quaternion.Inverse(offsetRotation);
 			var deltaPosition = sourceOffset.position - obj.transform.position;
 			// Shifting by the child's offset after rotating keeps the child, not the object
 			// origin, on the target point.
@@ -75,20 +75,20 @@ namespace LorvaTec.General.Objects
 		/// Kinematic-style counterpart of MoveObjectWithForceToTarget, using MovePosition and
 		/// MoveRotation instead of forces.
 		/// </summary>
-		public static void MoveObjectToTarget(Rigidbody obj, Transform sourceOffset, Transform target, float moveSpeed, float rotateSpeed)
+		public static void MoveObjectToTarget(Rigidbody body, Transform sourceOffset, Transform target, float moveSpeed, float rotateSpeed)
 		{
 
 			//the rotation will be smoothly set via lerp
 			if (rotateSpeed > 0.0f)
 			{
 				var adjustedRotateSpeed = rotateSpeed * Time.fixedDeltaTime;
-				var deltaThisToSource = Quaternion.Inverse(sourceOffset.rotation) * obj.rotation;
+				var deltaThisToSource = Quaternion.Inverse(sourceOffset.rotation) * body.rotation;
 				var newRotation = target.rotation * deltaThisToSource;
 				// The lerp factor is rotateSpeed * fixedDeltaTime, so a value of 1 or more snaps
 				// straight to the target rotation.
-				var lerpRotation = Quaternion.Lerp(obj.rotation, newRotation, adjustedRotateSpeed);
+				var lerpRotation = Quaternion.Lerp(body.rotation, newRotation, adjustedRotateSpeed);
 
-				obj.MoveRotation(lerpRotation);
+				body.MoveRotation(lerpRotation);
 			}
 			
 			
@@ -96,7 +96,7 @@ namespace LorvaTec.General.Objects
 			{
 			
 				//the position will be moved with a certain move speed
-				var deltaTargetPos = target.position - obj.position;
+				var deltaTargetPos = target.position - body.position;
 				if (sourceOffset != null)
 				{
 					deltaTargetPos = target.position - sourceOffset.position;
@@ -115,17 +115,17 @@ namespace LorvaTec.General.Objects
 				{
 					if (sourceOffset != null)
 					{
-						obj.MovePosition(target.position + (obj.position - sourceOffset.position));
+						body.MovePosition(target.position + (body.position - sourceOffset.position));
 					}
 					else
 					{
-						obj.MovePosition(target.position);
+						body.MovePosition(target.position);
 					}
 
 					return;
 				}
 
-				obj.MovePosition(obj.position + moveVector);
+				body.MovePosition(body.position + moveVector);
 			}
 		}
 
@@ -133,23 +133,23 @@ namespace LorvaTec.General.Objects
 		/// Torque that would cancel the remaining rotation in one physics step, accounting for the
 		/// current angular velocity and the body's inertia tensor.
 		/// </summary>
-		private static Vector3 ComputeTorque(Quaternion rotationToTarget, Rigidbody obj)
+		private static Vector3 ComputeTorque(Quaternion rotationToTarget, Rigidbody body)
 		{
 			rotationToTarget.ToAngleAxis(out var theta, out var thetaAxes);
 			thetaAxes.Normalize();
 
 			var omega = thetaAxes * theta * Mathf.Deg2Rad / Time.fixedDeltaTime;
-			omega -= obj.angularVelocity;
+			omega -= body.angularVelocity;
 
 			Vector3 torque;
 			// The inertia tensor is given in the body's principal axes, so omega is rotated into
 			// that frame, scaled, and rotated back.
-			var localTorque = obj.transform.InverseTransformDirection(omega);
-			localTorque = Quaternion.Inverse(obj.inertiaTensorRotation) * localTorque;
-			localTorque.Scale(obj.inertiaTensor);
-			torque = obj.inertiaTensorRotation * localTorque;
+			var localTorque = body.transform.InverseTransformDirection(omega);
+			localTorque = Quaternion.Inverse(body.inertiaTensorRotation) * localTorque;
+			localTorque.Scale(body.inertiaTensor);
+			torque = body.inertiaTensorRotation * localTorque;
 
-			return obj.transform.TransformDirection(torque);
+			return body.transform.TransformDirection(torque);
 		}
 	}
 }
