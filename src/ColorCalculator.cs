@@ -83,59 +83,59 @@ public class ColorCalculator : MonoBehaviour
         float blueness = ryb.z;
 
         float RGB_r = redness;
-        float RYB_yellow = yellowness;
+        float RYB_y = yellowness;
         float RGB_b = blueness;
 
         //Farbe die von den Zahlen übrig bleibt
-        float blacknessToRemove = Mathf.Min(RGB_r, Mathf.Min(RYB_yellow, RGB_b));
+        float blacknessToRemove = Mathf.Min(RGB_r, Mathf.Min(RYB_y, RGB_b));
 
         RGB_r -= blacknessToRemove;
-        RYB_yellow -= blacknessToRemove;
+        RYB_y -= blacknessToRemove;
         RGB_b -= blacknessToRemove;
 
 
         //Farbeinteilung
-        float MaxTint = Mathf.Max(RGB_r, Mathf.Max(RYB_yellow, RGB_b));
+        float MaxTint = Mathf.Max(RGB_r, Mathf.Max(RYB_y, RGB_b));
 
         // Extract green from the yellow and blue channels
-        float RGB_green = Mathf.Min(RYB_yellow, RGB_b);
-        RYB_yellow -= RGB_green;
-        RGB_b -= RGB_green;
+        float RGB_g = Mathf.Min(RYB_y, RGB_b);
+        RYB_y -= RGB_g;
+        RGB_b -= RGB_g;
 
         // Doubling here undoes the halving in RGBtoRYB when blue and green were both present.
-        if (RGB_b > 0.0f && RGB_green > 0.0f)
+        if (RGB_b > 0.0f && RGB_g > 0.0f)
         {
             RGB_b *= 2.0f;
-            RGB_green *= 2.0f;
+            RGB_g *= 2.0f;
         }
 
-        RGB_r += RYB_yellow;
-        RGB_green += RYB_yellow;
+        RGB_r += RYB_y;
+        RGB_g += RYB_y;
 
 
 
         //normalisation
-        float MaxTintNormal = Mathf.Max(RGB_r, Mathf.Max(RGB_green, RGB_b));
+        float MaxTintNormal = Mathf.Max(RGB_r, Mathf.Max(RGB_g, RGB_b));
 
         if (MaxTintNormal > 0.0f)
         {
             float fNormal = MaxTint / MaxTintNormal;
 
             RGB_r *= fNormal;
-            RGB_green *= fNormal;
+            RGB_g *= fNormal;
             RGB_b *= fNormal;
         }
 
         //Add removed blackness back in
         RGB_r += blacknessToRemove;
-        RGB_green += blacknessToRemove;
+        RGB_g += blacknessToRemove;
         RGB_b += blacknessToRemove;
 
         RGB_r = Mathf.Floor(RGB_r);
-        RGB_green = Mathf.Floor(RGB_green);
+        RGB_g = Mathf.Floor(RGB_g);
         RGB_b = Mathf.Floor(RGB_b);
 
-        return new Color32((byte)RGB_r, (byte)RGB_green, (byte)RGB_b, 255);
+        return new Color32((byte)RGB_r, (byte)RGB_g, (byte)RGB_b, 255);
     }
 
     /// <summary>
