@@ -567,7 +567,7 @@ public class CustomerController : MonoBehaviour
 
                     // A huge-flask wish accepts any non-small potion, and a normal wish only
                     // accepts a small one; wrong-sized items are ignored and stay outside.
-                    if (WishHugeFlask == true && other.gameObject.GetComponent<ItemInfo>().ItemSize != ItemInfo.ITEMSIZE.Small || WishHugeFlask == false && other.gameObject.GetComponent<ItemInfo>().ItemSize == ItemInfo.ITEMSIZE.Small)
+                    if (WishHugeFlask == true && II.ItemSize != ItemInfo.ITEMSIZE.Small || WishHugeFlask == false && II.ItemSize == ItemInfo.ITEMSIZE.Small)
                     {
                         if (CompareColors(ItemWishColorType, II.ItemColorType) == 1)
                         {

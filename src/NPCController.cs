@@ -72,8 +72,8 @@ public class NPCController : MonoBehaviour {
             if (CharacterSpriteRenderer.color == Color.white)
                 CharacterSpriteRenderer.color = RandomSpriteColors[colorIndex];
 
-            WalkParticles.GetComponent<ParticleSystem>().startColor = CharacterSpriteRenderer.color;
-            SpawnParticles.GetComponent<ParticleSystem>().startColor = CharacterSpriteRenderer.color;
+            WalkParticles.startColor = CharacterSpriteRenderer.color;
+            SpawnParticles.startColor = CharacterSpriteRenderer.color;
         }
 
         switch (Type)

@@ -304,13 +304,13 @@ public class ObjectController : MonoBehaviour
                 break;
 
             case OBJECTTYPE.BrewingStandDustTank:
-                BrewingStand(player.GetComponent<PlayerController>().HoldingItem.GetComponent<ItemInfo>());
+                BrewingStand(player.HoldingItem.GetComponent<ItemInfo>());
                 AudioManager.PlaySound(AudioManager.SOUNDTYPE.LayDownItem);
                 TutorialManager.HideSoftTutorial(4);
                 break;
 
             case OBJECTTYPE.BrewingStandFlaskHolder:
-                BrewingStand(player.GetComponent<PlayerController>().HoldingItem.GetComponent<ItemInfo>());
+                BrewingStand(player.HoldingItem.GetComponent<ItemInfo>());
                 AudioManager.PlaySound(AudioManager.SOUNDTYPE.LayDownBottle);
                 TutorialManager.HideSoftTutorial(6);
                 break;
@@ -839,7 +839,7 @@ public class ObjectController : MonoBehaviour
                     brewer.ObjectBools[2] = false;
                     brewer.ObjectItems[1].SetActive(false);
                     brewer.ObjectItems[7].SetActive(false);
-                    ObjectItems[6].GetComponent<ObjectController>().ObjectInts[0] = 0;
+                    brewer.ObjectInts[0] = 0;
                 }
 
                 gameObject.tag = "IgnorePlayerTrigger";
